@@ -1,6 +1,5 @@
 using UnityEngine;
 using ArabicSupport;
-using Assets.Scripts.Data;
 using UnityEngine.UI;
 
 public class CarSelectMenu : MonoBehaviour {

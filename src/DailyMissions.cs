@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Linq.Expressions;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-using ZKW.ParseClassHandler;
 using UnityEngine;
 
 /// <summary>

@@ -59,7 +59,7 @@ public static class ExtensionMethods {
 	/*
 	 * Get a bool from Playerpref
 	 */
-	public static bool GetBool(string key)
+	public static bool GetBool(this string key)
 	{
 
 		// A missing key reads as 0, so it gives false. Any nonzero value gives true.
@@ -72,7 +72,7 @@ public static class ExtensionMethods {
 	/*
 	 * Get a bool from Playerpref
 	 */
-	public static bool GetBool(string key, bool defaultValue)
+	public static bool GetBool(this string key, bool defaultValue)
 	{
 
 		    // defaultValue is used only when the key is absent. A stored 0 still gives false.
@@ -88,7 +88,7 @@ public static class ExtensionMethods {
 	/*
 	 * Set a bool to Playerpref
 	 */
-	public static void SetBool(string key, bool value)
+	public static void SetBool(this string key, bool value)
 	{
 		    // Stored as 1 or 0 so GetBool can read it back.
 		    if (value == true)

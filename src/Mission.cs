@@ -4,10 +4,10 @@ using ArabicSupport;
 /// <summary>
 /// Categories that a mission combines with its time and distance windows and its goal count.
 /// </summary>
-public enum M_Time {Alive, Survive, Hit, Restart, Die}
-public enum M_Distance {Distance, Away, In, NoDist}
-public enum M_LifeSpawn {Kill, Drop, Boost, Slow, NoSpawn}
-public enum M_Action {Roll, Drift, Hit, No}
+public enum M_Time {Alive, Survive, Hit, Restart, Die, Neither, After, Before, Both}
+public enum M_Distance {Distance, Away, In, NoDist, Neither, After, Before, Both}
+public enum M_LifeSpawn {Kill, Drop, Boost, Slow, NoSpawn, Life, Total}
+public enum M_Action {Roll, Drift, Hit, No, None, NearMiss, Jump, Spin, Crash, Coins, Score}
 
 /// <summary>
 /// Serializable, so missions can be edited in the Inspector; the title has an Arabic counterpart.
