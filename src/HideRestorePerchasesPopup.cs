@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The popup that restore purchases opens.
+/// </summary>
+public class HideRestorePerchasesPopup : MonoBehaviour
+{
+	public void showPopup()
+	{
+		gameObject.SetActive(true);
+	}
+}
