@@ -171,7 +171,7 @@ namespace UnityEngine
 		public int width, height;
 	}
 
-	public class Texture2D : Texture
+	public partial class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}

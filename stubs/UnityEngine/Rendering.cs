@@ -14,6 +14,8 @@ namespace UnityEngine
 		public void SetColor(string property, Color value) { colors[property] = value; }
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
+		/// <summary>No shader here: a material has the properties it holds a colour or texture for.</summary>
+		public bool HasProperty(string property) { return colors.ContainsKey(property) || textures.ContainsKey(property); }
 	}
 
 	public class Renderer : Component
