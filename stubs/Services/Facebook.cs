@@ -83,6 +83,11 @@ public static class FB
 		API(query, method, callback, (Dictionary<string, string>)null);
 	}
 
+	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, WWWForm formData)
+	{
+		API(query, method, callback, formData.Fields);
+	}
+
 	/// <summary>The Graph API calls the game makes: "me?fields=...", "&lt;id&gt;/picture",
 	/// "me/score(s)" (GET reads the user's score, POST with "score" stores it), "&lt;app&gt;/scores"
 	/// (every stored score), "me/photos" (POST).</summary>
