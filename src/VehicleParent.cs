@@ -68,6 +68,10 @@ public class VehicleParent : MonoBehaviour
 	[System.NonSerialized]
 	public float volumeFactor = 1;
 
+	//FREE ROAD POWER-UP
+	public ParticleSystem policePowerupEffect;
+	public AudioSource policePowerUpSound;
+
 	float groundHeight;
 	float verticalSpeed;
 	Vector3 lastVelocity;
