@@ -323,7 +323,6 @@ public class GameInfo : MonoBehaviour
 
 			if (invState)
 			{
-				// Throws if no handler is subscribed to ToggleInvincibility.
 				ToggleInvincibility(true);
 				Invoke("DisableInvincibility", invincibilityTime);
 			}
