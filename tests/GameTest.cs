@@ -10,7 +10,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts as a fresh start of the player: empty scene, clock at zero, empty
-/// prefs, the game's static fields back at their first values, the build list the player sets.</summary>
+/// prefs, the game's static fields back at their first values, the services' stand-ins empty, the
+/// build list the player sets.</summary>
 public abstract class GameTest
 {
 	protected static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
@@ -22,6 +23,10 @@ public abstract class GameTest
 		File.Delete(PrefsFile);
 		PlayerPrefs.FilePath = PrefsFile;
 		foreach (KeyValuePair<FieldInfo, object> field in firstValues) field.Key.SetValue(null, field.Value);
+		Parse.ParseBackend.Clear();
+		FB.ResetForTest();
+		GoogleIAB.ResetForTest();
+		AnalyticsLog.Clear();
 		Host.BuildScenes.Clear();
 		Host.BuildScenes.AddRange(new[] { "Splash", "Language", "0_Loading", "1_Menu", "Level1", "Level2", "Level3" });
 	}
