@@ -64,6 +64,8 @@ namespace UnityEngine
 
 		static void Frame()
 		{
+			// What the host or a test destroyed between frames goes before this frame starts.
+			RunDestroys();
 			Time.BeginFrame(FrameTime);
 			RunStarts();
 			while (Time.TakeFixedStep())
@@ -212,39 +214,40 @@ namespace UnityEngine
 			Component c = obj as Component;
 			if (go != null)
 			{
-				bool active = go.activeInHierarchy;
-				DestroyTree(go, active);
+				DestroyTree(go);
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			}
 			else if (c is Transform)
 				Debug.LogError("Destroying the transform component is not permitted.");
 			else if (c != null)
 			{
-				DestroyComponent(c, c.gameObject.activeInHierarchy);
+				Retire(c, c.gameObject.activeInHierarchy);
+				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
 			else obj.destroyed = true;
 		}
-		static void DestroyTree(GameObject go, bool active)
+		/// <summary>Every component hears OnDisable and OnDestroy before any of them is gone.</summary>
+		static void DestroyTree(GameObject go)
 		{
-			active = active && go.activeSelfFlag;
-			foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject, active);
-			foreach (Component c in go.components.ToArray()) DestroyComponent(c, active);
-			go.destroyed = true;
-			objects.Remove(go);
+			GameObject[] tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToArray();
+			foreach (GameObject g in tree)
+				foreach (Component c in g.components.ToArray()) Retire(c, g.activeInHierarchy);
+			foreach (GameObject g in tree)
+			{
+				MarkDestroyed(g);
+				objects.Remove(g);
+			}
 		}
-		static void DestroyComponent(Component c, bool active)
+		static void Retire(Component c, bool active)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && !b.destroyed)
-			{
-				if (active && b.awoken && b.enabled) Call(b, "OnDisable", null, false);
-				if (b.awoken) Call(b, "OnDestroy", null, false);
-				StopCoroutines(b, x => true);
-				CancelInvokes(b, null);
-				behaviours.Remove(b);
-			}
-			c.destroyed = true;
+			if (b == null || b.destroyed) return;
+			if (active && b.awoken && b.enabled) Call(b, "OnDisable", null, false);
+			if (b.awoken) Call(b, "OnDestroy", null, false);
+			StopCoroutines(b, x => true);
+			CancelInvokes(b, null);
+			behaviours.Remove(b);
 		}
 		static void MarkDestroyed(GameObject go)
 		{
