@@ -1,12 +1,13 @@
 // Stand-in for the Parse backend's client (rows, queries, cloud functions, users, push): the
 // server is not reached here. Rows live in an in-process store (ParseBackend, stand-in only) that
 // saves and answers queries for real. A call does its work on the store at once; its task
-// completes a moment later on the thread pool, as a server's reply would.
+// completes on the engine stand-in's next frame, as a server's reply would arrive.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace Parse
 {
@@ -42,8 +43,18 @@ namespace Parse
 			return v;
 		}
 
-		internal static Task<T> Reply<T>(T result) { return Task.Run(() => result); }
-		internal static Task<T> Fail<T>(ParseException e) { return Task.Run(new Func<T>(() => { throw e; })); }
+		internal static Task<T> Reply<T>(T result)
+		{
+			TaskCompletionSource<T> answer = new TaskCompletionSource<T>();
+			Host.NextFrame(() => answer.SetResult(result));
+			return answer.Task;
+		}
+		internal static Task<T> Fail<T>(ParseException e)
+		{
+			TaskCompletionSource<T> answer = new TaskCompletionSource<T>();
+			Host.NextFrame(() => answer.SetException(e));
+			return answer.Task;
+		}
 	}
 
 	public class ParseException : Exception

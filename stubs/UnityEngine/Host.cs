@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+		static readonly List<Action> nextFrame = new List<Action>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static int pendingLevel = -1;
 		static AsyncOperation pendingOperation;
@@ -52,12 +53,15 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray()) MarkDestroyed(g);
-			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
+			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); nextFrame.Clear();
 			Errors.Clear(); SceneContent.Clear(); Resources.Clear();
 			pendingLevel = -1; pendingOperation = null;
 			Time.Reset();
 			Application.Reset();
 		}
+
+		/// <summary>An answer from outside (a server's reply) that the stand-ins hand back on the next frame.</summary>
+		internal static void NextFrame(Action answer) { nextFrame.Add(answer); }
 
 		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 		internal static void Register(GameObject go) { objects.Add(go); }
@@ -67,6 +71,9 @@ namespace UnityEngine
 			// What the host or a test destroyed between frames goes before this frame starts.
 			RunDestroys();
 			Time.BeginFrame(FrameTime);
+			Action[] answers = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action answer in answers) answer();
 			RunStarts();
 			while (Time.TakeFixedStep())
 			{
