@@ -283,12 +283,12 @@ namespace UnityEngine
 			pendingOperation = null;
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.isAsset && !g.destroyed).ToArray())
 				DestroyNow(go);
-			MonoBehaviour[] kept = behaviours.ToArray();
 			Application.loadedLevel = index;
 			Time.LevelLoaded();
 			Action content;
 			if (SceneContent.TryGetValue(BuildScenes[index], out content)) content();
-			foreach (MonoBehaviour b in kept)
+			// The kept objects and the new scene's own hear that the level loaded.
+			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (!b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnLevelWasLoaded", index, true);
 			op.isDone = true;
 		}
