@@ -176,10 +176,10 @@ public class GlobalData
 			currentPlateId = CryptoPlayerPrefs.GetInt("CurrentPlateId");
 		else
 		{
-			// A fresh install selects plate 0 and marks "Plate_0" as owned.
+			// A fresh install selects plate 0 and marks plate 0 as owned.
 			currentPlateId =0;
 			CryptoPlayerPrefs.SetInt("CurrentPlateId",0);
-			CryptoPlayerPrefs.SetInt("Plate_0",1);
+			CryptoPlayerPrefs.SetInt("Plate0",1);
 		}
 		//get onCartext
 		if(PlayerPrefs.HasKey("onCarText"))
@@ -424,8 +424,7 @@ public class GlobalData
 	}
 	public int getBoughtPlate(int _id)
 	{
-		// Returns -1 when unbought; the key here has no underscore, unlike "Plate_0" written in
-		// the constructor.
+		// Returns -1 when unbought.
 		return CryptoPlayerPrefs.GetInt("Plate"+_id,-1);
 	}
 	

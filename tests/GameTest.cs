@@ -14,7 +14,7 @@ using Xunit;
 /// build list the player sets.</summary>
 public abstract class GameTest
 {
-	protected static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+	protected static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".json");
 	static readonly Dictionary<FieldInfo, object> firstValues = SnapshotStatics();
 
 	protected GameTest()
