@@ -19,7 +19,7 @@ public class AdsPopupMsgs : MonoBehaviour {
             }
 
             else
-                message.text = messageTxt[1];
+                message.text = messageTxt[msgId];
         }
     }
 

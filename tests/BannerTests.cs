@@ -62,7 +62,7 @@ public class BannerTests : GameTest
 		string ar = "\u0633\u0644\u0627\u0645", joined = ArabicFixer.Fix(ar);
 		AdsPopupMsgs ads = new GameObject("AdPopup").AddComponent<AdsPopupMsgs>();
 		ads.message = new GameObject("Text").AddComponent<tk2dTextMesh>();
-		ads.messageTxt = new[] { "", ar };
+		ads.messageTxt = new[] { "Thanks", ar };
 		ads.ShowMessage(1);
 		ads.ShowMessage(2);
 		Assert.Equal(joined, ads.message.text);
@@ -90,6 +90,8 @@ public class BannerTests : GameTest
 		tk2dTextMesh arabic = label("Untagged");
 		Assert.Equal(new object[] { joined, -0.02f }, new object[] { arabic.text, arabic.Spacing });
 		PlayerPrefs.SetString("Language", "English");
+		ads.ShowMessage(0);
+		Assert.Equal("Thanks", ads.message.text);
 		tk2dTextMesh english = label("Untagged");
 		english.GetComponent<ArabicDisplay>().ShowText(ar);
 		Assert.Equal(new object[] { "Hello", 0f }, new object[] { english.text, english.Spacing });
