@@ -13,19 +13,15 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float scale = 1, unscaledDelta, scaledDelta, fixedAccumulator, levelLoadTime;
+		static float scale = 1, unscaledDelta, scaledDelta, fixedAccumulator;
 		static bool inFixedStep;
 		public static float fixedDeltaTime = 0.02f;
-		public static float maximumDeltaTime = 0.3333333f;
 		public static float time { get; private set; }
-		public static float fixedTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : scaledDelta; } }
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale
 		{
 			get { return scale; }
@@ -34,8 +30,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			scale = 1; unscaledDelta = scaledDelta = fixedAccumulator = levelLoadTime = 0;
-			time = fixedTime = unscaledTime = 0; frameCount = 0; fixedDeltaTime = 0.02f;
+			scale = 1; unscaledDelta = scaledDelta = fixedAccumulator = 0;
+			time = unscaledTime = 0; frameCount = 0; fixedDeltaTime = 0.02f;
 		}
 		internal static void BeginFrame(float dt)
 		{
@@ -50,19 +46,16 @@ namespace UnityEngine
 		{
 			if (fixedDeltaTime <= 0 || fixedAccumulator < fixedDeltaTime - 1e-6f) return false;
 			fixedAccumulator -= fixedDeltaTime;
-			fixedTime += fixedDeltaTime;
 			inFixedStep = true;
 			return true;
 		}
 		internal static void EndFixedSteps() { inFixedStep = false; }
-		internal static void LevelLoaded() { levelLoadTime = time; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
@@ -75,9 +68,6 @@ namespace UnityEngine
 		{
 			get { return loadedLevel < Host.BuildScenes.Count ? Host.BuildScenes[loadedLevel] : ""; }
 		}
-		public static int levelCount { get { return Host.BuildScenes.Count; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		public static void LoadLevel(string name) { Host.RequestLevel(Host.BuildScenes.IndexOf(name), name); }
 		public static void LoadLevel(int index) { Host.RequestLevel(index, index.ToString()); }
@@ -178,8 +168,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
 	}
 
 	/// <summary>Assets by path: objects the host or a test registered, as the asset database holds
@@ -220,8 +208,6 @@ namespace UnityEngine
 				return assets[path] = data;
 			}
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 

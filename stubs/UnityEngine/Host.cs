@@ -284,7 +284,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.isAsset && !g.destroyed).ToArray())
 				DestroyNow(go);
 			Application.loadedLevel = index;
-			Time.LevelLoaded();
 			Action content;
 			if (SceneContent.TryGetValue(BuildScenes[index], out content)) content();
 			// The kept objects and the new scene's own hear that the level loaded.
@@ -389,10 +388,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == owner && i.method == method);
 		}
 		static void RunInvokes()
 		{
