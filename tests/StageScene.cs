@@ -80,6 +80,26 @@ public class StageScene
 		return stage;
 	}
 
+	/// <summary>Adds the save-me popup's control ("_FyberInGame", with its FyberManager), which
+	/// GameEnd resets: its buttons and messages sit in the save-me panel. A ResultMenu component
+	/// added before it gets the double-coins reward.</summary>
+	public FyberInGameAdsControl AddSaveMeAds()
+	{
+		GameObject go = Root("_FyberInGame");
+		FyberInGameAdsControl ads = Info.fyberIngame = go.AddComponent<FyberInGameAdsControl>();
+		go.AddComponent<FyberManager>().fyberControl = ads;
+		ads.gameInfo = Info;
+		ads.controlScript = Control;
+		ads.resultMenu = ResultMenu.GetComponent<ResultMenu>();
+		ads.videoButton = Child("VideoButton", SaveMeButton);
+		ads.gemsButton = Child("GemsButton", SaveMeButton);
+		ads.savemegemObj = Child("GemsPrice", ads.gemsButton);
+		ads.QuitSaveMeButton = Child("Quit", SaveMeButton);
+		ads.msgNoVideos = Child("NoVideos", SaveMeButton);
+		ads.msgNoGems = Child("NoGems", SaveMeButton);
+		return ads;
+	}
+
 	/// <summary>Runs the loop through the ready/go countdown.</summary>
 	public void Go() { Host.RunSeconds(Info.readyDelayTime + Info.goDelayTime + 1.6f); }
 
@@ -298,6 +318,11 @@ public class StageScene
 		Info.damageSprite = (DamageSprite = Child("DamageSprite", Hud)).transform;
 		Info.saveMeButton = (SaveMeButton = Child("SaveMe", Hud)).transform;
 		Info.timeUpText = TimeUpText = Child("TimeUp", Hud);
+		// Off screen until shown, where GameInfo puts them back.
+		PauseMenu.transform.localPosition = new Vector3(0, -1000, 0);
+		ResultMenu.transform.localPosition = DamageSprite.transform.localPosition = new Vector3(0, -1000, -10);
+		SaveMeButton.transform.localPosition = new Vector3(0, 1000, 0);
+		TimeUpText.SetActive(false);
 
 		Speedometer = Part<MoveCurser>("Speedometer", Hud);
 		Speedometer.speedCurser = Child("SpeedNeedle", Speedometer.gameObject);
