@@ -356,8 +356,6 @@ namespace UnityEngine
 			if (other != null) return other.done;
 			AsyncOperation op = y as AsyncOperation;
 			if (op != null) return op.isDone;
-			CustomYieldInstruction custom = y as CustomYieldInstruction;
-			if (custom != null) return !custom.keepWaiting;
 			return true;
 		}
 
