@@ -70,6 +70,7 @@ public class CarInformation : MonoBehaviour
 
 	void OnEnable()
 	{
+		PaintCar(PlayerPrefs.GetInt("CarPaintID" + carID));
 	}
 
 	/// <summary>

@@ -235,6 +235,7 @@ public class IAPStoreManager : MonoBehaviour
 
 					Debug.Log ("Sending Kotcahava IAP Event from buyINApp Package for cars");
 					Debug.Log ("purchasing non Consumable product " + packageId + " result: " + didSucceed);
+					GivePackage(packageId, Amount, didSucceed);
 				});
 			} 
 			else 
@@ -242,6 +243,7 @@ public class IAPStoreManager : MonoBehaviour
 				IAP.purchaseConsumableProduct (packageId, (didSucceed, SomeValue) =>
 				{
 					Debug.Log ("purchasing Consumable product " + packageId + " result: " + didSucceed);
+					GivePackage(packageId, Amount, didSucceed);
                 });
 			}
 		}

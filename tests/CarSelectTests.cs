@@ -66,9 +66,10 @@ public class CarSelectTests : GameTest
 	}
 
 	[Fact]
-	public void FinishedVideosUnlockACarAndRestorePurchasesUnlocksThePremiumCar()
+	public void FinishedVideosUnlockACarAndAPaidOrRestoredPurchaseUnlocksAPremiumCar()
 	{
-		MenuScene s = MenuScene.Build();
+		const string car1 = "co.velsavia.hazalhadeedtatweef.car1";
+		MenuScene s = MenuScene.Build(scene => scene.Cars[2].PackageID = car1);
 		CarSelectMenu c = s.CarSelect;
 		Host.RunFrames(1);
 		c.NextCar();
@@ -83,11 +84,20 @@ public class CarSelectTests : GameTest
 		Host.RunSeconds(2);
 		Assert.False(c.buyFrame.activeSelf);
 
-		GoogleIAB.AddPurchaseForTest("co.velsavia.hazalhadeedtatweef.car1");
+		c.NextCar();
+		c.UnlockPremiumCarWithMoney();
+		Host.RunFrames(2);
+		Assert.DoesNotContain(21, s.Info.unlockedCarsID);
+		IAP.PayForTest(car1);
+		c.UnlockPremiumCarWithMoney();
+		Host.RunFrames(2);
+		Assert.Contains(21, s.Info.unlockedCarsID);
+
+		GoogleIAB.AddPurchaseForTest("co.velsavia.hazalhadeedtatweef.car2");
 		s.Iap.RestorePurchases();
 		Assert.True(s.Iap.restorePurchasesPopup.gameObject.activeSelf);
-		Assert.Contains(21, s.Info.unlockedCarsID);
-		Assert.True(PlayerPrefs.HasKey("Car21"));
+		Assert.Contains(19, s.Info.unlockedCarsID);
+		Assert.True(PlayerPrefs.HasKey("Car19"));
 		Assert.Empty(Host.Errors);
 	}
 }

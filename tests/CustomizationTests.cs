@@ -12,7 +12,7 @@ public class CustomizationTests : GameTest
 	static string[] Labels(MenuScene s) { return s.PlateParts.Select(p => p.GetComponent<tk2dTextMesh>().text).ToArray(); }
 
 	[Fact]
-	public void APaintIsTriedDiscardedBoughtAndKeptAndTooFewGemsPutTheOldPaintBack()
+	public void APaintIsTriedDiscardedBoughtAndKeptAfterARestartAndTooFewGemsPutTheOldPaintBack()
 	{
 		MenuScene s = MenuScene.Build();
 		Customization p = s.Paints;
@@ -48,6 +48,12 @@ public class CustomizationTests : GameTest
 		p.next.Down();
 		p.back.Down();
 		Assert.Equal(2, PlayerPrefs.GetInt("CarPaintID0"));
+
+		MenuScene.Restart();
+		CarInformation again = MenuScene.Build().Cars[0];
+		Host.RunFrames(1);
+		Assert.Equal(2, again.currentPaintID);
+		Assert.Equal(again.paints[2].diffuseColor, again.paintMaterial.GetColor("_Color"));
 	}
 
 	[Fact]

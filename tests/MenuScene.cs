@@ -11,7 +11,7 @@ using UnityEngine;
 public class MenuScene
 {
 	public static readonly string[] MenuNames = { "MainMenu", "LevelSelect", "Missions", "PowerUps", "Customization", "Store", "Leaderboard", "Settings", "OtherGames" };
-	/// <summary>Per car: coins, gems, videos, level needed. Car 0 is owned; 21 is the premium car1 product.</summary>
+	/// <summary>Per car: coins, gems, videos, level needed. Car 0 is owned; 21 and 19 are the premium car1 and car2 products.</summary>
 	static readonly int[,] carPrices = { { 0, 0, 0, 0 }, { 20, 5, 2, 0 }, { 0, 3, 0, 0 }, { 40, 8, 3, 5 } };
 
 	public MainMenuManager Manager;
@@ -163,9 +163,13 @@ public class MenuScene
 		Info.pre_LockedCarsIDs = new[] { 1, 2, 3, 19, 21 };
 
 		Iap = Obj<IAPStoreManager>("IAPStoreManager");
-		PackageInformation pack = Obj<PackageInformation>("Pack50", Iap);
-		pack.IAPStore = Iap;
-		Iap.packages = new[] { pack };
+		Iap.packageAmount = new[] { 50, 150, 350, 800, 2250, 5000, 0, 0 };
+		Iap.packages = new PackageInformation[8];
+		for (int i = 0; i < Iap.packages.Length; i++)
+		{
+			Iap.packages[i] = Obj<PackageInformation>("Pack" + i, Iap);
+			Iap.packages[i].IAPStore = Iap;
+		}
 		Iap.restorePurchasesPopup = Obj<HideRestorePerchasesPopup>("RestorePopup", null, false).transform;
 
 		PlatesToggle = Obj<ShowOrHidePlatesMenu>("PlatesToggle", Menus[4]);

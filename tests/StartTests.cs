@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -12,8 +13,18 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void SplashShowsEachTextureThenLoadsLanguageOnAFirstRunAndLoadingAfter()
+	public void SplashShowsEachTextureThenLoadsLanguageOnAFirstRunWhereEnglishIsChosenAndLoadingAfter()
 	{
+		Host.SceneContent["Language"] = () =>
+		{
+			tk2dButton english = new GameObject("English").AddComponent<tk2dButton>();
+			english.targetObject = new GameObject("LanguageMenu");
+			english.targetObject.AddComponent<LanguageMenu>();
+			english.messageName = "English";
+		};
+		Host.SceneContent["0_Loading"] = () => new GameObject("Loading").AddComponent<Loading>().mainLevel = "1_Menu";
+		List<string> scenes = new List<string>();
+		Host.SceneRequested += scenes.Add;
 		Texture first = new Texture2D(1, 1), second = new Texture2D(1, 1);
 		Splash splash = NewSplash(first, second);
 		Host.RunSeconds(1);
@@ -24,11 +35,20 @@ public class StartTests : GameTest
 		Host.RunSeconds(3);
 		Assert.Equal("Language", Application.loadedLevelName);
 		Assert.False(splash);
+		GameObject.Find("English").GetComponent<tk2dButton>().Press();
+		Host.RunFrames(3);
 
 		PlayerPrefs.FilePath = PrefsFile;
 		NewSplash(first, second);
 		Host.RunSeconds(7);
-		Assert.Equal("0_Loading", Application.loadedLevelName);
+		Host.SceneRequested -= scenes.Add;
+		Assert.Equal(new[] { "Language", "0_Loading", "1_Menu", "0_Loading", "1_Menu" }, scenes);
+		GameObject title = new GameObject("Title");
+		title.SetActive(false);
+		title.AddComponent<tk2dTextMesh>().text = "Play";
+		title.AddComponent<ArabicDisplay>().ArabicString = "\u0627\u0644\u0639\u0628";
+		title.SetActive(true);
+		Assert.Equal("Play", title.GetComponent<tk2dTextMesh>().text);
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class StoreTests : GameTest
 	static string Text(StoreButton b, string child) { return b.transform.Find(child).GetComponent<tk2dTextMesh>().text; }
 
 	[Fact]
-	public void TheStoreSellsCoinsAndKeysForGemsLeavesAGemPackUnpaidAndShowsTheFreeTab()
+	public void TheStoreSellsCoinsAndKeysForGemsAGemPackOnlyWhenPaidAndShowsTheFreeTab()
 	{
 		MenuScene s = MenuScene.Build();
 		StoreButton b = s.StoreButton;
@@ -36,10 +36,18 @@ public class StoreTests : GameTest
 
 		s.Store.SetStoreGems();
 		buy.Press();
+		Host.RunFrames(1);
+		Assert.Equal(23, g.Diamonds);
+		IAP.PayForTest("co.velsavia.hazalhadeedtatweef.50gems");
+		buy.Press();
+		Host.RunFrames(1);
+		buy.Press();
+		Host.RunFrames(1);
+		Assert.Equal(73, g.Diamonds);
 		GoogleIAB.AddPurchaseForTest("co.velsavia.hazalhadeedtatweef.50gems");
 		s.Iap.RestorePurchases();
 		Host.RunFrames(1);
-		Assert.Equal(23, g.Diamonds);
+		Assert.Equal(73, g.Diamonds);
 		Assert.True(s.Iap.restorePurchasesPopup.gameObject.activeSelf);
 		s.Store.SetStoreFree();
 		Assert.Equal(Vector3.zero, s.Store.freeStore.localPosition);

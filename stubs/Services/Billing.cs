@@ -1,5 +1,6 @@
 // Stand-in for the in-app billing plugin (IAP, GoogleIAB, GoogleIABManager): no store is reached
-// and nothing is paid here. Purchases fail as cancelled; the inventory holds no purchase but those
+// and nothing is paid here. Purchases fail as cancelled unless a test paid for that purchase with
+// IAP.PayForTest; the inventory holds no purchase but those
 // a test adds with GoogleIAB.AddPurchaseForTest. Results are reported before the call returns.
 using System;
 using System.Collections.Generic;
@@ -7,22 +8,28 @@ using UnityEngine;
 
 public static class IAP
 {
+	internal static readonly List<string> paid = new List<string>();
+
+	/// <summary>Stand-in only: the next purchase of this product succeeds, as if the player paid.</summary>
+	public static void PayForTest(string productId) { paid.Add(productId); }
+
 	public static void init(string androidPublicKey) { }
 
 	public static void purchaseConsumableProduct(string productId, Action<bool, string> completionHandler)
 	{
-		Cancelled(productId, completionHandler);
+		Purchase(productId, completionHandler);
 	}
 
 	public static void purchaseNonconsumableProduct(string productId, Action<bool, string> completionHandler)
 	{
-		Cancelled(productId, completionHandler);
+		Purchase(productId, completionHandler);
 	}
 
-	static void Cancelled(string productId, Action<bool, string> completionHandler)
+	static void Purchase(string productId, Action<bool, string> completionHandler)
 	{
-		Debug.Log("Billing stand-in: purchase of " + productId + " cancelled, nothing is paid here");
-		if (completionHandler != null) completionHandler(false, "User canceled");
+		bool didSucceed = paid.Remove(productId);
+		if (!didSucceed) Debug.Log("Billing stand-in: purchase of " + productId + " cancelled, nothing is paid here");
+		if (completionHandler != null) completionHandler(didSucceed, didSucceed ? "Purchased" : "User canceled");
 	}
 }
 
@@ -34,10 +41,11 @@ public static class GoogleIAB
 	/// leave it, until it is consumed.</summary>
 	public static void AddPurchaseForTest(string productId) { owned.Add(productId); }
 
-	/// <summary>Stand-in only: no purchase owned and no subscriber to the billing events.</summary>
+	/// <summary>Stand-in only: no purchase owned or paid and no subscriber to the billing events.</summary>
 	public static void ResetForTest()
 	{
 		owned.Clear();
+		IAP.paid.Clear();
 		GoogleIABManager.ClearSubscribers();
 	}
 
