@@ -34,6 +34,19 @@ public class DailyRewards : MonoBehaviour
         // The button starts hidden and is shown only through onDailyRewardChecked.
         rewardButton.SetActive(false);
         deviceID = SystemInfo.deviceUniqueIdentifier;
+        PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = deviceID, CreateAccount = true }, login =>
+            PlayFabClientAPI.GetTime(new GetTimeRequest(), time =>
+            {
+                currentServerTime = time.Time;
+                gotServerTime = true;
+                PlayFabClientAPI.GetUserReadOnlyData(new GetUserDataRequest(), data =>
+                {
+                    UserDataRecord lastCollection;
+                    if (data.Data.TryGetValue("DailyReward", out lastCollection)) lastCollectionTime = lastCollection.LastUpdated;
+                    AllowDailyReward = lastCollectionTime.Date < ServerTime.Date;
+                    onDailyRewardChecked(AllowDailyReward);
+                }, null);
+            }, null), null);
     }
 
 	private void onDailyRewardChecked(bool _dailyRewardChecked)
@@ -48,7 +61,8 @@ public class DailyRewards : MonoBehaviour
 	//the click function
 	public void CollectDailyReward()
 	{
-
+		ShowPopup();
+		PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest { FunctionName = "DailyReward" }, GiveDailyReward, null);
 	}
 
 	//the point where the system gives the reward

@@ -24,6 +24,7 @@ public abstract class GameTest
 		PlayerPrefs.FilePath = PrefsFile;
 		foreach (KeyValuePair<FieldInfo, object> field in firstValues) field.Key.SetValue(null, field.Value);
 		Parse.ParseBackend.Clear();
+		PlayFab.PlayFabClientAPI.ResetForTest();
 		FB.ResetForTest();
 		GoogleIAB.ResetForTest();
 		AnalyticsLog.Clear();

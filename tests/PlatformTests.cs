@@ -1,29 +1,47 @@
-using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
 public class PlatformTests : GameTest
 {
-	[Fact]
-	public void DailyRewardPaysOnAGoodResultAndNotOnAnError()
+	static DailyRewards NewDailyRewards()
 	{
 		DailyRewards rewards = new GameObject("DailyRewards").AddComponent<DailyRewards>();
 		rewards.rewardGems = 5;
-		rewards.rewardButton = new GameObject("RewardButton");
+		tk2dButton button = new GameObject("RewardButton").AddComponent<tk2dButton>();
+		button.targetObject = rewards.gameObject;
+		button.messageName = "CollectDailyReward";
+		rewards.rewardButton = button.gameObject;
 		rewards.dailyRewardPopup = new GameObject("Popup").transform;
+		return rewards;
+	}
+
+	[Fact]
+	public void TheDailyRewardButtonShowsWhenDueAndPaysOnceADay()
+	{
+		DailyRewards rewards = NewDailyRewards();
 		Host.RunFrames(1);
+		Assert.False(rewards.rewardButton.activeSelf);
+		Host.RunFrames(3);
+		Assert.True(rewards.rewardButton.activeSelf);
 		int gems = GlobalData.Instance.Diamonds;
 
-		rewards.ShowPopup();
-		rewards.rewardButton.SetActive(true);
-		rewards.GiveDailyReward(new ExecuteCloudScriptResult { Error = new ScriptExecutionError { Message = "busy" } });
-		Assert.Equal(gems, GlobalData.Instance.Diamonds);
-		Assert.Equal(2000f, rewards.dailyRewardPopup.localPosition.y);
-		Assert.True(rewards.rewardButton.activeSelf);
-
-		rewards.GiveDailyReward(new ExecuteCloudScriptResult());
+		rewards.rewardButton.GetComponent<tk2dButton>().Press();
+		Assert.Equal(0f, rewards.dailyRewardPopup.localPosition.y);
+		Host.RunFrames(1);
 		Assert.Equal(gems + 5, GlobalData.Instance.Diamonds);
 		Assert.False(rewards.rewardButton.activeSelf);
+		Assert.Equal(2000f, rewards.dailyRewardPopup.localPosition.y);
+
+		rewards.CollectDailyReward();
+		Host.RunFrames(1);
+		Assert.Equal(gems + 5, GlobalData.Instance.Diamonds);
+		Assert.Equal(2000f, rewards.dailyRewardPopup.localPosition.y);
+
+		MenuScene.Restart();
+		rewards = NewDailyRewards();
+		Host.RunFrames(4);
+		Assert.False(rewards.rewardButton.activeSelf);
+		Assert.Equal(gems + 5, GlobalData.Instance.Diamonds);
 	}
 
 	[Fact]
