@@ -151,6 +151,8 @@ public class GameInfo : MonoBehaviour
 
 	public ChaseSystemManager chaseSystem;
 
+	public CheckPointController checkPointController;
+
 	public ControlScript controlScript;
 
 	public PowerUpEffect doubleEffect;
@@ -516,9 +518,8 @@ public class GameInfo : MonoBehaviour
 	{
 		TotalCoins += coin;
 
-		// The mission receives the running total, not the increment.
 		if (dailyMissions)
-			dailyMissions.PlayerDailyMissionProcess(DailyMissionTypes.COLLECT, TotalCoins);
+			dailyMissions.PlayerDailyMissionProcess(DailyMissionTypes.COLLECT, coin);
 
 		StartCoroutine(CoinDisplayText());
 	}
@@ -642,6 +643,9 @@ public class GameInfo : MonoBehaviour
 	{
 		radio.RadioOn();
 
+		// A continue after a time over gives time back; after a crash the timer was still running.
+		if (checkPointController && !carDamageDetect.isCrashed)
+			checkPointController.ResetTime();
 		carDamageDetect.isCrashed = false;
 		isGameOver = false;
 		resultMenu.localPosition = new Vector3(0f, -1000f, -10f);

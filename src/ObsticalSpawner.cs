@@ -151,6 +151,7 @@ public class ObsticalSpawner : MonoBehaviour
         while (true)
         {
             currentSwitchTime += Time.deltaTime;
+            currentPowerUpTime += Time.deltaTime;
             // A traffic car more than 20 units behind the player goes back to the pool; cars that
             // were never active are only switched off again.
             for (int i = 0; i < usedCars.Count; i++)
@@ -186,8 +187,7 @@ public class ObsticalSpawner : MonoBehaviour
             if (doObsticalSpawn)
             {
 
-                // The power-up has priority and skips the normal spawn for that frame. Nothing in
-                // this class increases currentPowerUpTime.
+                // The power-up has priority and skips the normal spawn for that frame.
                 if (currentPowerUpTime >= PowerUpDisplayTime)
                 {
                     currentPowerUpTime = 0;
@@ -221,9 +221,6 @@ public class ObsticalSpawner : MonoBehaviour
                     {
 
                         currentSwitchTime = 0;
-                        // This overwrites the choice made above, so only roadblocks are spawned
-                        // here.
-                        randSelect = 1;
                         switch (randSelect)
                         {
                             case 0:

@@ -126,7 +126,7 @@ public class Score
 
             GlobalData.Instance.TotalScore = 0;
         }
-        else
+        else if (GlobalData.Instance.Level < ld.levels.Length)
         {
             //little bits of code for scaling the scorebar after the game's played
             float tempNextLevelScore = (float)ld.levels[GlobalData.Instance.Level].targetScore;

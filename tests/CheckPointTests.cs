@@ -5,11 +5,12 @@ using Xunit;
 public class CheckPointTests : GameTest
 {
 	[Fact]
-	public void ACheckpointPassedAddsItsTimeAndMovesAheadAndTheTimerRunningOutEndsTheRunAsTimeOver()
+	public void ACheckpointPassedAddsItsTimeAndMovesAheadTheTimerRunningOutEndsTheRunAsTimeOverAndSaveMeGivesTimeBack()
 	{
 		CheckPointController controller = null;
 		CheckPointTrigger trigger = null;
 		CheckPointTimer nextTimer = null;
+		FyberInGameAdsControl ads = null;
 		StageScene stage = StageScene.Load(more: s =>
 		{
 			GameObject point = s.Root("CheckPoint", "Untagged", 300);
@@ -26,6 +27,8 @@ public class CheckPointTests : GameTest
 			controller.initialTime = 14;
 			controller.timer = StageScene.Part<tk2dTextMesh>("Timer", s.Hud);
 			controller.gameInfo = s.Info;
+			s.Info.checkPointController = controller;
+			ads = s.AddSaveMeAds();
 			nextTimer = StageScene.Part<CheckPointTimer>("NextCheckPoint", s.Hud);
 			nextTimer.initialTime = 20;
 			nextTimer.timer = nextTimer.gameObject.AddComponent<tk2dTextMesh>();
@@ -58,6 +61,13 @@ public class CheckPointTests : GameTest
 		Assert.Equal(Vector3.zero, stage.SaveMeButton.transform.localPosition);
 		Assert.True(stage.Radio.audio.mute);
 		Assert.False(stage.Chase.policeCarEnabled);
+
+		GlobalData.Instance.Diamonds = 3;
+		ads.GemsContinuePlay();
+		Assert.InRange(controller.CheckPointTimer, 8, 12);
+		Host.RunSeconds(1);
+		Assert.False(info.isGameOver);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Empty(Host.Errors);
 	}
 }

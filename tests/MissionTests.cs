@@ -91,10 +91,14 @@ public class MissionTests : GameTest
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerRow().Get<string>("deviceId"));
 		Assert.True(gui.dailyMissionButton.activeSelf);
 
-		daily.PlayerDailyMissionProcess(DailyMissionTypes.COLLECT, 3);
+		// The stage's GameInfo hands each coin given to the mission, counted once.
+		GameInfo stage = StageScene.Load().Info;
+		stage.GiveCoins(3);
 		daily.PlayerDailyMissionProcess(DailyMissionTypes.JUMPS, 4);
 		Assert.Equal(3, daily.CurrentReachedGoal());
-		daily.PlayerDailyMissionProcess(DailyMissionTypes.COLLECT, 2);
+		stage.GiveCoins(1);
+		Assert.Equal(4, daily.CurrentReachedGoal());
+		stage.GiveCoins(1);
 		Assert.True(Host.RunUntil(() => daily.TodaysDailyMissionFinished(), 5));
 		Assert.True(PlayerRow().Get<bool>("missionSuccess"));
 

@@ -5,7 +5,7 @@ using Xunit;
 public class PickupTests : GameTest
 {
 	[Fact]
-	public void CoinsGemsAndTheInvincibilityPowerUpPayThroughTheCarsTriggersAndTimeOut()
+	public void CoinsGemsAndTheInvincibilityPowerUpPayThroughTheCarsTriggersAndTheSpawnerShowsThePowerUpAgain()
 	{
 		StageScene stage = StageScene.Load();
 		GameInfo info = stage.Info;
@@ -53,6 +53,10 @@ public class PickupTests : GameTest
 		Assert.Equal(160, stage.Vehicle.forwardSpeed, 0);
 		Assert.Equal(bar.hidePosition, bar.transform.localPosition);
 		Assert.Equal(2000, stage.Damage.MaxDamageResistence);
+
+		Assert.True(Host.RunUntil(() => stage.Invincibility.transform.position.y < 500, 25));
+		Assert.True(stage.Invincibility.transform.position.z > car.position.z);
+		Assert.True(stage.Invincibility.renderer.enabled);
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -102,4 +102,23 @@ public class ResultTests : GameTest
 		Assert.Equal(new Vector3(0.001f, 1, 1), bar.backLevelBar.scale);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void AResultAtTheLastLevelPaysItsCoinsWithNoLevelUp()
+	{
+		GlobalData g = GlobalData.Instance;
+		int last = g.Level = Utils.GetLevelData().levels.Length;
+		ResultMenu results = null;
+		StageScene stage = StageScene.Load(more: s => { results = Results(s); s.AddSaveMeAds(); });
+		stage.Go();
+		Host.RunSeconds(1);
+		stage.Damage.CrashCar();
+		Host.RunSeconds(3.4f);
+		int coins = g.Coins;
+		stage.Info.GameResult();
+		Assert.True(int.Parse(results.coins.text) > 0);
+		Assert.Equal(coins + int.Parse(results.coins.text), g.Coins);
+		Assert.Equal(last, g.Level);
+		Assert.Empty(Host.Errors);
+	}
 }

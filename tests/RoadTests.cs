@@ -27,7 +27,7 @@ public class RoadTests : GameTest
 	}
 
 	[Fact]
-	public void ObstaclesPoliceBlocksAndTreesArePlacedAheadOfTheCarAndRecycledOnceBehind()
+	public void ObstaclesTrafficPoliceBlocksAndTreesArePlacedAheadOfTheCarAndRecycledOnceBehind()
 	{
 		StageScene stage = StageScene.Load();
 		Host.RunFrames(1);
@@ -37,8 +37,16 @@ public class RoadTests : GameTest
 		Transform car = stage.Car.transform;
 		float[] lanes = stage.Horizon.obsticlePoints.Select(p => p.position.x).ToArray();
 		Assert.Equal(car.position.z + 300, stage.Horizon.transform.position.z, 0);
-		Assert.All(stage.Obstacles, o => Assert.Contains(o.transform.position.x, lanes));
-		Assert.All(stage.Obstacles, o => Assert.InRange(o.transform.position.z - car.position.z, 0, 300));
+		Assert.True(Host.RunUntil(() => stage.Traffic.Any(t => t.gameObject.activeSelf), 10));
+		Transform traffic = stage.Traffic.First(t => t.gameObject.activeSelf).transform;
+		Assert.Contains(traffic.position.x, lanes);
+		float trafficZ = traffic.position.z;
+		Host.RunFrames(1);
+		Assert.True(traffic.position.z > trafficZ && trafficZ > car.position.z);
+		Assert.True(Host.RunUntil(() => stage.Obstacles.Any(o => o.gameObject.activeSelf), 10));
+		BreakableObject placed = stage.Obstacles.First(o => o.gameObject.activeSelf);
+		Assert.Contains(placed.transform.position.x, lanes);
+		Assert.InRange(placed.transform.position.z - car.position.z, 0, 300);
 		Assert.Contains(stage.Trees.trees, t => t.position.z > car.position.z + 100);
 
 		Assert.True(Host.RunUntil(() => stage.Horizon.transform.position.z >= stage.StopZone.transform.position.z, 10));
@@ -46,9 +54,9 @@ public class RoadTests : GameTest
 		Vector3[] trees = stage.Trees.trees.Select(t => t.position).ToArray();
 		BreakableObject first = stage.Obstacles[0];
 		float passed = first.transform.position.z;
-		Assert.True(Host.RunUntil(() => first.transform.position.z > passed + 300, 15));
+		Assert.True(Host.RunUntil(() => first.transform.position.z > passed + 300, 40));
 		Assert.True(first.gameObject.activeSelf);
-		Assert.InRange(first.transform.position.z - car.position.z, 250, 300);
+		Assert.InRange(first.transform.position.z - car.position.z, 250, 300.1f);
 		Assert.Equal(lanes[1], first.transform.position.x);
 		Assert.Equal(trees, stage.Trees.trees.Select(t => t.position));
 

@@ -27,6 +27,7 @@ public class ScoringTests : GameTest
 		Assert.Equal(10, info.TotalCoins);
 
 		UIContinuousButton right = StageScene.Touch("Right.png");
+		Assert.True(Host.RunUntil(() => Array.Exists(stage.NearMissZones, z => z.gameObject.activeInHierarchy), 10));
 		right.TouchDown();
 		Host.RunSeconds(0.3f);
 		Assert.True(stage.Vehicle.drifting);

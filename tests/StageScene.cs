@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>The stage (Level1..3) as its scene would hold it: scenes are not written, so this builds
@@ -34,7 +35,7 @@ public class StageScene
 	public ObsticalSpawner Spawner;
 	public BreakableObject[] Obstacles = new BreakableObject[3];
 	public NearMissDetect[] NearMissZones = new NearMissDetect[3];
-	public RunnerTrafficCar[] Traffic = new RunnerTrafficCar[2];
+	public RunnerTrafficCar[] Traffic = new RunnerTrafficCar[8];
 	public ObsticleControl StopZone, StartZone;
 	public TreeDisplay Trees;
 	public RoadCreator Roads;
@@ -218,6 +219,13 @@ public class StageScene
 		coin.gameObject.AddComponent<Renderer>();
 		Trigger(coin.gameObject);
 		return coin;
+	}
+
+	/// <summary>A coin shape: three coins in a row under a CoinDestroy.</summary>
+	static Transform CoinShape(GameObject shape)
+	{
+		for (int c = 0; c < 3; c++) Coin(shape, c * 5);
+		return shape.AddComponent<CoinDestroy>().transform;
 	}
 
 	static T[] Pool<T>(T[] pool, System.Func<int, T> make)
@@ -411,7 +419,14 @@ public class StageScene
 		Spawner.powerUps = new[] { Invincibility };
 		Spawner.spawnLocations = Pool(new SpawnLocations[4], i => new SpawnLocations { spawnPosition = Horizon.obsticlePoints[i], moveDirection = Vector3.forward });
 		Spawner.startTime = 1;
-		spawner.AddComponent<ObsticleDisable>()._obsticles = System.Array.ConvertAll(Obstacles, o => o.gameObject);
+		Spawner.PowerUpDisplayTime = 30;
+		Spawner.Coins = Pool(new Transform[2], i =>
+		{
+			GameObject shape = Child("SpawnedCoins" + i, spawner, -1000);
+			shape.SetActive(false);
+			return CoinShape(shape);
+		});
+		spawner.AddComponent<ObsticleDisable>()._obsticles = System.Array.ConvertAll(Spawner.RoadBlocks.Concat(Spawner.Coins).ToArray(), o => o.gameObject);
 		StopZone = Zone("StopObsticlesZone", 700, ObsticleStates.StopObsticles, 1);
 		StartZone = Zone("StartObsticlesZone", 3000, ObsticleStates.StartObsticles);
 
@@ -431,12 +446,7 @@ public class StageScene
 		CoinShapes = shapes.AddComponent<CoinsGenerator>();
 		CoinShapes._horizon = Horizon;
 		CoinShapes.obsticlePoints = Horizon.obsticlePoints;
-		CoinShapes.Coins = Pool(new Transform[2], i =>
-		{
-			GameObject shape = Root("CoinShape" + i);
-			for (int c = 0; c < 3; c++) Coin(shape, c * 5);
-			return shape.AddComponent<CoinDestroy>().transform;
-		});
+		CoinShapes.Coins = Pool(new Transform[2], i => CoinShape(Root("CoinShape" + i)));
 
 		GameObject coinPrefab = new GameObject("CoinTrailCoin");
 		Resources.Register("CoinTrailCoin", coinPrefab);
