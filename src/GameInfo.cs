@@ -163,6 +163,11 @@ public class GameInfo : MonoBehaviour
 
 	public tk2dTextMesh[] missionsDetails;
 
+	/*mission sets: what the run did that is not kept above*/
+	private int nearMissCount, hitCount, jumpCount;
+
+	private float raceStartTime;
+
 	/*Instance handling variables*/
 	public bool isGameOver
 	{
@@ -438,6 +443,7 @@ public class GameInfo : MonoBehaviour
 							if (dailyMissions)
 								dailyMissions.PlayerDailyMissionProcess(DailyMissionTypes.JUMPS, 1);
 							jumpStart = true;
+							jumpCount++;
 							jumpScore += GlobalData.Instance.playerJumpBonus;
 							carfloatingScore.ShowStuntScore(GlobalData.Instance.playerJumpBonus.ToString(), 3, "10");
 
@@ -507,6 +513,28 @@ public class GameInfo : MonoBehaviour
 			finalscore = distanceScore + TotalNearMissReward + (rotationStunts.stuntsCount * rotationStunts.stuntReward) + jumpScore;
 
 		}
+
+		SetMissionCounters();
+	}
+
+	/// <summary>
+	/// Hands the run's values to the mission sets' counters.
+	/// </summary>
+	void SetMissionCounters()
+	{
+		MissionsManager mm = GlobalData.Instance.mm;
+		if (!mm)
+			return;
+		mm.distance = TotalDistance;
+		mm.time = gameStarted ? Mathf.FloorToInt(Time.time - raceStartTime) : 0;
+		mm.driftScore = Mathf.RoundToInt(TotalDriftScore);
+		mm.coinsCount = TotalCoins;
+		mm.nearMissCount = nearMissCount;
+		mm.hitCount = hitCount;
+		mm.spinCount = rotationStunts.stuntsCount;
+		mm.JumpCount = jumpCount;
+		mm.crashed = carDamageDetect.isCrashed ? 1 : 0;
+		mm.scoreTotal = finalscore;
 	}
 
 	public void AddCoins(int coin = 1)
@@ -547,6 +575,7 @@ public class GameInfo : MonoBehaviour
 	{
 		carfloatingScore.ShowStuntScore(nearMissScore.ToString(), 2, "10");
 		TotalNearMissReward += nearMissScore;
+		nearMissCount++;
 		GiveCoins(stuntCoins);
 	}
 
@@ -554,6 +583,7 @@ public class GameInfo : MonoBehaviour
 	{
 		carfloatingScore.ShowStuntScore(destructionScore.ToString(), 4, "10");
 		TotalNearMissReward += destructionScore;
+		hitCount++;
 		GiveCoins(stuntCoins);
 	}
 
@@ -609,6 +639,9 @@ public class GameInfo : MonoBehaviour
 		//register result menu to be shown when game completed
 		if (isGameOver)
 		{
+			if (GlobalData.Instance.mm)
+				GlobalData.Instance.mm.StopChecking();
+
 			if (fyberIngame)
 				fyberIngame.ShowAd();
 
@@ -743,6 +776,9 @@ public class GameInfo : MonoBehaviour
 		carRigidbody.constraints = RigidbodyConstraints.None;
 		controlScript.EnableControl();
 		gameStarted = true;
+		raceStartTime = Time.time;
+		if (GlobalData.Instance.mm && !GlobalData.Instance.mm.IsMissionSetFinished)
+			GlobalData.Instance.mm.StartChecking();
 		yield return null;
 	}
 

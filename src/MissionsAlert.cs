@@ -10,6 +10,7 @@ public class MissionsAlert : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
+		mm = GlobalData.Instance.mm;
 		if (mm.IsMissionSetFinished) 
 		{
 			transform.GetChild(0).gameObject.SetActive(true);

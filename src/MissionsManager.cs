@@ -13,6 +13,7 @@ public class MissionsManager : MonoBehaviour {
     private const string _MISSION_TOTAL_KEY = "Missions_Total_";
     private bool[] missionFinished = new bool[3];
     private Dictionary<M_Action, int> missionTotal = new Dictionary<M_Action, int>();
+    private Dictionary<M_Action, int> runStartTotals = new Dictionary<M_Action, int>();
     private int missionCurrentSet;
     public int MissionCurrentSet
     {
@@ -137,6 +138,7 @@ public class MissionsManager : MonoBehaviour {
         else
         {
             instance = this;
+            GlobalData.Instance.mm = this;
             DontDestroyOnLoad(gameObject);
         }
 	}
@@ -224,6 +226,7 @@ public class MissionsManager : MonoBehaviour {
 
     public void StartChecking()
     {
+        runStartTotals = new Dictionary<M_Action, int>(missionTotal);
         checkMissions = true;
         ms = GetActiveMissionsSet();
         StartCoroutine(CheckActiveMissions());
@@ -360,12 +363,11 @@ public class MissionsManager : MonoBehaviour {
                 break;
 
             case M_LifeSpawn.Total:
-                if (GetMissionTotal(mission.action) > -1)
-                {
-                    SetMissionTotal(mission.action, GetMissionTotal(mission.action) + Action_Goal[mission.action]);
-                }
-                else
-                    SetMissionTotal(mission.action, Action_Goal[mission.action]);
+                // The stored total is the one before this run plus this run's count, so each
+                // check of the same run writes the same value.
+                int totalBeforeRun;
+                runStartTotals.TryGetValue(mission.action, out totalBeforeRun);
+                SetMissionTotal(mission.action, Mathf.Max(totalBeforeRun, 0) + Action_Goal[mission.action]);
 
 
                 Action_Goal[mission.action] = GetMissionTotal(mission.action);

@@ -1,8 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
+using ArabicSupport;
 
 /// <summary>
-/// Holds mission display fields; DisplayMissions and OnMenuReady have no body.
+/// The Missions menu: the current set's titles, the finished missions checked, the set's number
+/// and reward. A finished set is rewarded when the menu shows it, and the next set is shown.
 /// </summary>
 public class MissionsMenus : MonoBehaviour {
 	
@@ -18,13 +20,29 @@ public class MissionsMenus : MonoBehaviour {
 	List<int> finished_m_id;
 	// Use this for initialization
 	void Start () {
+		mm = GlobalData.Instance.mm;
 	}
 	
 	void DisplayMissions()
 	{
+		if (mm.IsMissionSetFinished)
+			mm.RewardSet();
+		currentMissionSet = mm.GetActiveMissionsSet();
+		finished_m_id = mm.GetFinishedMissionsIDs();
+		for (int i = 0; i < missionsTitles.Length; i++)
+		{
+			if (PlayerPrefs.GetString("Language", "Arabic") == "Arabic")
+				missionsTitles[i].text = ArabicFixer.Fix(currentMissionSet.missionsInSet[i].arabicTitle);
+			else
+				missionsTitles[i].text = currentMissionSet.missionsInSet[i].title;
+			missionsCheck[i].SetActive(finished_m_id.Contains(i));
+		}
+		setNumber.text = (mm.SetID + 1).ToString();
+		setReward.text = currentMissionSet.rewardValue.ToString();
 	}
 	
 	void OnMenuReady()
 	{
+		DisplayMissions();
 	}
 }

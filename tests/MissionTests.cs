@@ -8,40 +8,77 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-	[Fact]
-	public void MissionsFinishWhenTheirConditionsHoldAndTheSetRewardMovesOn()
+	/// <summary>A stage run, as the level holds it with its result screen and save-me popup.</summary>
+	static StageScene Race()
 	{
-		MissionsManager missions = new GameObject("MissionsManager").AddComponent<MissionsManager>();
-		Host.RunFrames(1);
-		missions.StartChecking();
+		StageScene stage = StageScene.Load(more: s => { ResultTests.Results(s); s.AddSaveMeAds(); });
+		stage.Go();
+		return stage;
+	}
+
+	static void EndRun(StageScene stage)
+	{
+		stage.Damage.CrashCar();
+		Host.RunSeconds(3.4f);
+		stage.Info.GameResult();
+	}
+
+	[Fact]
+	public void ARaceFinishesMissionsTheMenuShowsThemCheckedAndAFinishedSetPaysOnce()
+	{
+		new GameObject("MissionsManager").AddComponent<MissionsManager>();
+		MenuScene menu = null;
+		MissionsMenus shown = null;
+		GameObject alert = null;
+		Host.SceneContent["1_Menu"] = () => menu = MenuScene.Build(s =>
+		{
+			shown = s.Menus[2].gameObject.AddComponent<MissionsMenus>();
+			shown.missionsTitles = new tk2dTextMesh[3];
+			shown.missionsCheck = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				shown.missionsTitles[i] = s.Obj<tk2dTextMesh>("Title" + i, shown);
+				shown.missionsCheck[i] = s.Obj("Check" + i, shown);
+			}
+			shown.setNumber = s.Obj<tk2dTextMesh>("SetNumber", shown);
+			shown.setReward = s.Obj<tk2dTextMesh>("SetReward", shown);
+			alert = s.Obj<tk2dButton>("MissionsAlert", s.Buttons[2]).gameObject;
+			s.Obj("Mark", alert.transform);
+			alert.AddComponent<MissionsAlert>();
+		});
+		Func<string[]> showMissions = () =>
+		{
+			Application.LoadLevel("1_Menu");
+			Host.RunFrames(1);
+			menu.Buttons[2].ShowThisMenu();
+			Host.RunSeconds(1);
+			return shown.missionsTitles.Select(t => t.text).Concat(shown.missionsCheck.Select(c => c.activeSelf ? "checked" : "-"))
+				.Concat(new[] { shown.setNumber.text, shown.setReward.text }).ToArray();
+		};
 
 		// Set 0: drive past 500 m, three near misses in one run, 100 coins in all.
-		missions.distance = 400;
-		Host.RunFrames(1);
-		Assert.False("Mission_Finished_0".GetBool());
-		missions.distance = 600;
-		Host.RunFrames(1);
-		Assert.True("Mission_Finished_0".GetBool());
-		Assert.False(missions.IsMissionSetFinished);
+		StageScene stage = Race();
+		stage.Car.transform.position += Vector3.forward * 5100;
+		stage.Info.GiveCoins(30);
+		Host.RunFrames(10);
+		Assert.Equal(30, PlayerPrefs.GetInt("Missions_Total_Coins"));
+		EndRun(stage);
+		Assert.Equal(new[] { "Drive 500 m in one run", "Make 3 near misses in one run", "Collect 100 coins in total", "checked", "-", "-", "1", "10" }, showMissions());
+		Assert.False(alert.transform.GetChild(0).gameObject.activeSelf);
 
-		missions.nearMissCount = 3;
-		missions.coinsCount = 100;
-		Host.RunFrames(1);
-		Assert.True(missions.IsMissionSetFinished);
-
-		GameObject alert = new GameObject("MissionsAlert", typeof(tk2dButton));
-		new GameObject("Mark").transform.parent = alert.transform;
-		alert.SetActive(false);
-		alert.AddComponent<MissionsAlert>().mm = missions;
-		alert.SetActive(true);
-		Assert.True(alert.transform.GetChild(0).gameObject.activeSelf);
-
+		stage = Race();
+		for (int i = 0; i < 3; i++) stage.Info.AddNearMissScore(20);
+		stage.Info.GiveCoins(40);
+		Host.RunFrames(2);
+		Assert.True(GlobalData.Instance.mm.IsMissionSetFinished);
+		EndRun(stage);
 		int gems = GlobalData.Instance.Diamonds;
-		missions.RewardSet();
+		Assert.Equal(new[] { "Do 2 jumps in one run", "Drift for 500 points in one run", "Survive 60 seconds", "-", "-", "-", "2", "15" }, showMissions());
+		Assert.True(alert.transform.GetChild(0).gameObject.activeSelf);
 		Assert.Equal(gems + 10, GlobalData.Instance.Diamonds);
-		Assert.Equal(1, missions.SetID);
-		Assert.False("Mission_Finished_0".GetBool());
-		Assert.Equal(M_Action.Jump, missions.GetActiveMissionsSet().missionsInSet[0].action);
+		showMissions();
+		Assert.Equal(gems + 10, GlobalData.Instance.Diamonds);
+		Assert.Empty(Host.Errors);
 	}
 
 	static void SeedTodaysMission()

@@ -6,7 +6,7 @@ public class ResultTests : GameTest
 {
 	/// <summary>The result screen on the stage's ResultMenu object, as the scene sets it up: its text
 	/// fields, rows that slide in, the level-up popup, and the "_Facebook" object it looks up.</summary>
-	static ResultMenu Results(StageScene s)
+	internal static ResultMenu Results(StageScene s)
 	{
 		GameObject menu = s.ResultMenu;
 		s.Root("_Facebook").AddComponent<FacebookManager>();
