@@ -16,13 +16,6 @@ public class MissionTests : GameTest
 		return stage;
 	}
 
-	static void EndRun(StageScene stage)
-	{
-		stage.Damage.CrashCar();
-		Host.RunSeconds(3.4f);
-		stage.Info.GameResult();
-	}
-
 	[Fact]
 	public void ARaceFinishesMissionsTheMenuShowsThemCheckedAndAFinishedSetPaysOnce()
 	{
@@ -62,7 +55,7 @@ public class MissionTests : GameTest
 		stage.Info.GiveCoins(30);
 		Host.RunFrames(10);
 		Assert.Equal(30, PlayerPrefs.GetInt("Missions_Total_Coins"));
-		EndRun(stage);
+		stage.EndRun();
 		Assert.Equal(new[] { "Drive 500 m in one run", "Make 3 near misses in one run", "Collect 100 coins in total", "checked", "-", "-", "1", "10" }, showMissions());
 		Assert.False(alert.transform.GetChild(0).gameObject.activeSelf);
 
@@ -71,7 +64,7 @@ public class MissionTests : GameTest
 		stage.Info.GiveCoins(40);
 		Host.RunFrames(2);
 		Assert.True(GlobalData.Instance.mm.IsMissionSetFinished);
-		EndRun(stage);
+		stage.EndRun();
 		int gems = GlobalData.Instance.Diamonds;
 		Assert.Equal(new[] { "Do 2 jumps in one run", "Drift for 500 points in one run", "Survive 60 seconds", "-", "-", "-", "2", "15" }, showMissions());
 		Assert.True(alert.transform.GetChild(0).gameObject.activeSelf);

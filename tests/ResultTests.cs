@@ -112,10 +112,8 @@ public class ResultTests : GameTest
 		StageScene stage = StageScene.Load(more: s => { results = Results(s); s.AddSaveMeAds(); });
 		stage.Go();
 		Host.RunSeconds(1);
-		stage.Damage.CrashCar();
-		Host.RunSeconds(3.4f);
 		int coins = g.Coins;
-		stage.Info.GameResult();
+		stage.EndRun();
 		Assert.True(int.Parse(results.coins.text) > 0);
 		Assert.Equal(coins + int.Parse(results.coins.text), g.Coins);
 		Assert.Equal(last, g.Level);

@@ -104,6 +104,14 @@ public class StageScene
 	/// <summary>Runs the loop through the ready/go countdown.</summary>
 	public void Go() { Host.RunSeconds(Info.readyDelayTime + Info.goDelayTime + 1.6f); }
 
+	/// <summary>The run ends: a crash, its slow motion, then the save-me's quit to the result.</summary>
+	public void EndRun()
+	{
+		Damage.CrashCar();
+		Host.RunSeconds(3.4f);
+		Info.GameResult();
+	}
+
 	/// <summary>Drives on until the car is level with the object (at most a minute).</summary>
 	public bool DriveTo(Component target)
 	{
