@@ -21,6 +21,11 @@ public class AdvertisingID : MonoBehaviour {
 		// thread.
 		AndroidJavaObject adInfo = clientClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", new object[] { currentActivity });
 		string advertId = adInfo.Call<string>("getId");
+		adInfo.Dispose();
+		clientClass.Dispose();
+		contentResolver.Dispose();
+		currentActivity.Dispose();
+		unityClass.Dispose();
 		
 		return advertId;
 	}

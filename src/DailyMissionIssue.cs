@@ -45,11 +45,12 @@ public class DailyMissionIssue : MonoBehaviour
 		}
 		if (parseCall.IsFaulted || parseCall.IsCanceled)
 		{
-			foreach (Exception ex in parseCall.Exception.InnerExceptions)
+			// A cancelled call has no exception, and only a Parse error has a code.
+			foreach (Exception ex in (parseCall.Exception ?? new AggregateException()).InnerExceptions)
 			{
-				Parse.ParseException e = (Parse.ParseException)ex;
-				Debug.Log("Error message " + e.Message);
-				Debug.Log("Error code: " + e.Code);
+				Parse.ParseException e = ex as Parse.ParseException;
+				Debug.Log("Error message " + ex.Message);
+				if (e != null) Debug.Log("Error code: " + e.Code);
 			}
 			Debug.LogError("Error: Did not get server time");
 		}

@@ -251,13 +251,12 @@ public class DailyMissions : MonoBehaviour
 
         if (parseCall.IsFaulted || parseCall.IsCanceled)
         {
-            // Each inner exception is cast straight to ParseException, so any other exception type
-            // throws an InvalidCastException inside the coroutine.
-            foreach (var e in parseCall.Exception.InnerExceptions)
+            // A cancelled call has no exception, and only a Parse error has a code.
+            foreach (var e in (parseCall.Exception ?? new AggregateException()).InnerExceptions)
             {
-                ParseException error = (ParseException)e;
-                Debug.Log("Error message " + error.Message);
-                Debug.Log("Error code: " + error.Code);
+                ParseException error = e as ParseException;
+                Debug.Log("Error message " + e.Message);
+                if (error != null) Debug.Log("Error code: " + error.Code);
             }
             Debug.LogError("Error: Did not get server time");
 
@@ -305,11 +304,12 @@ public class DailyMissions : MonoBehaviour
 
         if (parseCall.IsFaulted || parseCall.IsCanceled)
         {
-            foreach (var e in parseCall.Exception.InnerExceptions)
+            // A cancelled call has no exception, and only a Parse error has a code.
+            foreach (var e in (parseCall.Exception ?? new AggregateException()).InnerExceptions)
             {
-                ParseException error = (ParseException)e;
-                Debug.Log("Error message " + error.Message);
-                Debug.Log("Error code: " + error.Code);
+                ParseException error = e as ParseException;
+                Debug.Log("Error message " + e.Message);
+                if (error != null) Debug.Log("Error code: " + error.Code);
             }
             Debug.LogError("Error: Did not get server time");
 
@@ -444,6 +444,17 @@ public class DailyMissions : MonoBehaviour
             currentUserActiveMissioninfo.missionSuccess = (bool)playerMissionData.Get<bool>("missionSuccess");
             currentUserActiveMissioninfo.rewardCollected = (bool)playerMissionData.Get<bool>("rewardCollected");
 
+            // The row may be an earlier day's mission: its reward type and amount are the ones paid.
+            Task<ParseObject> rewardCall = ParseObject.GetQuery("DailyMissions").GetAsync(currentUserActiveMissioninfo.missionId);
+
+            while (!rewardCall.IsCompleted) { yield return new WaitForSeconds(0.2f); }
+
+            if (!rewardCall.IsFaulted && !rewardCall.IsCanceled)
+            {
+                currentMissionInfo.missionReward = (DailyMissionReward)rewardCall.Result.Get<int>("missionRewardType");
+                currentMissionInfo.missionRewardAmount = (int)rewardCall.Result.Get<int>("missionRewardAmount");
+            }
+
             missionDetailsAvailble = true;
 
 
@@ -486,6 +497,9 @@ public class DailyMissions : MonoBehaviour
         // progress tracking stays off.
         if (!TodaysDailyMissionFinished())
         {
+            // Today's mission is not finished: a finish of an earlier day or a failed finish save
+            // no longer stops its progress.
+            dailyMissionFinished = false;
 
             //Get User Table, Daily Mission for Today and Device ID is the requriments.
             ParseQuery<ParseObject> query = ParseObject.GetQuery(playerMissionsTable).WhereEqualTo("deviceId", deviceID)
@@ -547,6 +561,9 @@ public class DailyMissions : MonoBehaviour
                     //too show the goal bar first.
                     yield return new WaitForSeconds(1f);
 
+                    // The active row is read only once the save that creates it has finished.
+                    while (!savetask.IsCompleted) { yield return new WaitForSeconds(0.2f); }
+
                     //Now we assign the active mission data
                     if (DailyMissionDoesntExistsRecieved != null)
                     {
@@ -574,19 +591,27 @@ public class DailyMissions : MonoBehaviour
                                 .WhereEqualTo("deviceId", deviceID)
                                 .WhereEqualTo("rewardCollected", false)
                                 .WhereEqualTo("missionId", currentMissionInfo.missionId);
-        // This continuation runs on a task thread, not Unity's main thread. If the query faults,
-        // reading t.Result throws inside the continuation and currentUserActiveMissioninfo stays
-        // as it was.
+        // This continuation runs on a task thread, not Unity's main thread, so the row is filled
+        // first and handed over whole. If the query faults, the error is logged and
+        // currentUserActiveMissioninfo stays as it was.
         query.FirstAsync().ContinueWith(t =>
         {
+            if (t.IsFaulted || t.IsCanceled)
+            {
+                Debug.LogError("Error: Did not get player mission data " + t.Exception);
+                return;
+            }
+
             ParseObject playerMissionData = t.Result;
 
-            currentUserActiveMissioninfo = new DailyMissionsUserDetails();
-            currentUserActiveMissioninfo.deviceId = (string)playerMissionData.Get<string>("deviceId");
-            currentUserActiveMissioninfo.missionId = (string)playerMissionData.Get<string>("missionId");
-            currentUserActiveMissioninfo.missionStarted = (bool)playerMissionData.Get<bool>("missionStarted");
-            currentUserActiveMissioninfo.missionSuccess = (bool)playerMissionData.Get<bool>("missionSuccess");
-            currentUserActiveMissioninfo.rewardCollected = (bool)playerMissionData.Get<bool>("rewardCollected");
+            DailyMissionsUserDetails activeMissionInfo = new DailyMissionsUserDetails();
+            activeMissionInfo.rowId = (string)playerMissionData.ObjectId;
+            activeMissionInfo.deviceId = (string)playerMissionData.Get<string>("deviceId");
+            activeMissionInfo.missionId = (string)playerMissionData.Get<string>("missionId");
+            activeMissionInfo.missionStarted = (bool)playerMissionData.Get<bool>("missionStarted");
+            activeMissionInfo.missionSuccess = (bool)playerMissionData.Get<bool>("missionSuccess");
+            activeMissionInfo.rewardCollected = (bool)playerMissionData.Get<bool>("rewardCollected");
+            currentUserActiveMissioninfo = activeMissionInfo;
 
             Debug.Log("Player Mission Data Ready");
 
@@ -640,7 +665,7 @@ public class DailyMissions : MonoBehaviour
                 missionData["rewardCollected"] = true;
 
                 // The save is not awaited, so the currency is granted even if marking the row
-                // collected fails later.
+                // collected fails later; GetReward pays a pending reward once.
                 missionData.SaveAsync();
 
                 GetReward();
@@ -660,8 +685,7 @@ public class DailyMissions : MonoBehaviour
     {
         if (playerRewardPending && connectedOnline && missionDetailsAvailble)
         {
-            // The amount comes from currentMissionInfo, which is today's mission, not the row
-            // being collected, which may belong to another day.
+            // The type and amount were set from the collected row's mission when it was found.
             switch (currentMissionInfo.missionReward)
             {
                 case DailyMissionReward.GEMS:
@@ -679,6 +703,7 @@ public class DailyMissions : MonoBehaviour
                     }
                     break;
             }
+            playerRewardPending = false;
 
         }
         Debug.Log("Give Reward Logic ");
@@ -1013,6 +1038,12 @@ public class DailyMissions : MonoBehaviour
                                     .WhereEqualTo("missionId", currentMissionInfo.missionId);
             query.FirstAsync().ContinueWith(t =>
             {
+                if (t.IsFaulted || t.IsCanceled)
+                {
+                    Debug.LogError("Error: Did not get player mission data " + t.Exception);
+                    return;
+                }
+
                 ParseObject missionData = t.Result;
 
                 //Mission started

@@ -220,6 +220,7 @@ public class FacebookManager : MonoBehaviour {
 		snap.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		snap.Apply();
 		byte[] screenshot = snap.EncodeToPNG();
+		Destroy(snap);
 		int r = UnityEngine.Random.Range (0, 2);
 		// The message box toggles on each call, so this call shows the progress message.
 		FacebookMessage.messageToSet = "جاري مشاركة إلى الفيسبوك";

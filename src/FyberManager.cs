@@ -28,7 +28,7 @@ public class FyberManager : MonoBehaviour {
 	public string customCurrencyName = "DefaultCurrency";
 	
 	
-	void Start ()
+	void OnEnable ()
 	{
 		sponsorPayPlugin = SponsorPayPluginMonoBehaviour.PluginInstance;
 		sponsorPayPlugin.OnNativeExceptionReceived += OnNativeExceptionReceivedFromSDK;	
@@ -74,7 +74,8 @@ public class FyberManager : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Removing handlers here keeps the shared plugin from calling into a disabled manager.
+	/// Removing handlers here keeps the shared plugin from calling into a disabled manager;
+	/// OnEnable adds them again.
 	/// </summary>
 	void OnDisable(){
 		sponsorPayPlugin.OnNativeExceptionReceived -= OnNativeExceptionReceivedFromSDK;
@@ -151,13 +152,12 @@ public class FyberManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// ShowMsg is sent only when the request was for a crash continue.
+	/// A failed request ends as one with no offers, whatever the video was for.
 	/// </summary>
 	public void OnSPBrandEngageErrorReceived (string message){
 		fyberControl.SendMessage("NoVideosAvailable", SendMessageOptions.DontRequireReceiver);
-		if(videoRewardType == RewardedVideoTypes.ContinueWithCrash){
-			fyberControl.SendMessage("ShowMsg", SendMessageOptions.DontRequireReceiver);
-		}
+		fyberControl.SendMessage("VideoDone", SendMessageOptions.DontRequireReceiver);
+		fyberControl.SendMessage("ShowMsg", SendMessageOptions.DontRequireReceiver);
 	}
 	
 	/// <summary>

@@ -231,7 +231,8 @@ public class IAPStoreManager : MonoBehaviour
 				Debug.Log("purchasing non Consumable product " + packageId);
 				IAP.purchaseNonconsumableProduct (packageId, (didSucceed, SomeValue) =>
 				{
-					Kochava.FireEvent("IAP", productIdPrices[packageId].ToString());
+					if (didSucceed)
+						Kochava.FireEvent("IAP", productIdPrices[packageId].ToString());
 
 					Debug.Log ("Sending Kotcahava IAP Event from buyINApp Package for cars");
 					Debug.Log ("purchasing non Consumable product " + packageId + " result: " + didSucceed);
@@ -252,7 +253,7 @@ public class IAPStoreManager : MonoBehaviour
 
 	public void GivePackage(string packageId = "", int Amount = 0, bool didSucceed = false)
 	{
-		if (packageId != "co.velsavia.hazalhadeedtatweef.car1" && packageId != "co.velsavia.hazalhadeedtatweef.car2")
+		if (didSucceed && packageId != "co.velsavia.hazalhadeedtatweef.car1" && packageId != "co.velsavia.hazalhadeedtatweef.car2")
 		{
 			Debug.Log ("kotchava logging eevent not for a car");
 			Kochava.FireEvent("IAP", productIdPrices[packageId].ToString());

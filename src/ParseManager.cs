@@ -11,12 +11,14 @@ public class ParseManager : MonoBehaviour {
     {
 		Debug.Log("Setting Up A new user");
 		
+		// Each install signs up with its own random password, made once and kept for its logins.
+		if (!PlayerPrefs.HasKey("ParsePassword")) PlayerPrefs.SetString("ParsePassword", System.Guid.NewGuid().ToString("N"));
 
 			
 		var user = new ParseUser
 		{
 			Username = FB.UserId,
-			Password = "Password",
+			Password = PlayerPrefs.GetString("ParsePassword"),
 			Email = userEmail
            
 		};
@@ -31,8 +33,13 @@ public class ParseManager : MonoBehaviour {
 			{
 				if (t.IsCanceled)
 				{
+					Debug.LogError("User sign up cancelled");
 				}
 				else if (t.IsFaulted)
+				{
+					Debug.LogError("User sign up failed: " + t.Exception);
+				}
+				else
 				{
 					Debug.Log("User Synced");
 				}

@@ -88,10 +88,12 @@ public class CarSelectTests : GameTest
 		c.UnlockPremiumCarWithMoney();
 		Host.RunFrames(2);
 		Assert.DoesNotContain(21, s.Info.unlockedCarsID);
+		Assert.Empty(AnalyticsLog.KochavaEvents);
 		IAP.PayForTest(car1);
 		c.UnlockPremiumCarWithMoney();
 		Host.RunFrames(2);
 		Assert.Contains(21, s.Info.unlockedCarsID);
+		Assert.Single(AnalyticsLog.KochavaEvents);
 
 		GoogleIAB.AddPurchaseForTest("co.velsavia.hazalhadeedtatweef.car2");
 		s.Iap.RestorePurchases();

@@ -68,6 +68,14 @@ public class CheckPointTests : GameTest
 		Host.RunSeconds(1);
 		Assert.False(info.isGameOver);
 		Assert.Equal(1, Time.timeScale);
+
+		// A failed video request, for time or for double coins, gives the popup back.
+		ads.ShowRewardedVideo();
+		ads.GetComponent<FyberManager>().OnSPBrandEngageErrorReceived("error");
+		Assert.True(!ads.VideoStarted && ads.QuitSaveMeButton.activeSelf && ads.msgNoVideos.activeSelf);
+		ads.DoubleCoinsVideo();
+		ads.GetComponent<FyberManager>().OnSPBrandEngageErrorReceived("error");
+		Assert.False(ads.VideoStarted);
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -51,6 +51,19 @@ public class FacebookTests : GameTest
 	}
 
 	[Fact]
+	public void EachInstallSignsUpWithItsOwnPasswordAndKeepsIt()
+	{
+		ParseManager.gi = MenuScene.Build().Info;
+		ParseManager.UserSignUp("Player");
+		string password = PlayerPrefs.GetString("ParsePassword");
+		ParseManager.UserSignUp("Player");
+		Assert.Equal(password, PlayerPrefs.GetString("ParsePassword"));
+		PlayerPrefs.DeleteAll();
+		ParseManager.UserSignUp("Player");
+		Assert.NotEqual(password, PlayerPrefs.GetString("ParsePassword"));
+	}
+
+	[Fact]
 	public void AHigherScoreIsPostedAndTheLeaderboardDrawsTheBestFirst()
 	{
 		BuildStartScreen();

@@ -33,6 +33,10 @@ public class MenuVideoTests : GameTest
 		watch();
 		Assert.Equal(new[] { coins + 150, gems + 4, 1 }, new[] { g.Coins, g.Diamonds, shown() });
 		Assert.Equal(VirtualCurrency.coins, MsgBoxNotEnough.vr);
+		fyber.enabled = false;
+		fyber.enabled = true;
+		watch();
+		Assert.Equal(coins + 300, g.Coins);
 		Assert.Empty(Host.Errors);
 	}
 }

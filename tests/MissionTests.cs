@@ -142,6 +142,25 @@ public class MissionTests : GameTest
 		Assert.True(Host.RunUntil(() => GlobalData.Instance.Diamonds == gems + 20, 5));
 		Assert.True(PlayerRow().Get<bool>("rewardCollected"));
 		Assert.False(gui.dailyMissionButton.activeSelf);
+
+		// A reward left from an earlier day's mission is shown and paid as that mission gives it.
+		ParseObject earlier = new ParseObject("DailyMissions");
+		earlier["missionRewardType"] = (int)DailyMissionReward.GOLD;
+		earlier["missionRewardAmount"] = 50;
+		earlier.SaveAsync();
+		ParseObject row = new ParseObject("PlayerMissions");
+		row["deviceId"] = SystemInfo.deviceUniqueIdentifier;
+		row["missionId"] = earlier.ObjectId;
+		row["missionStarted"] = row["missionSuccess"] = true;
+		row["rewardCollected"] = false;
+		row.SaveAsync();
+		Application.LoadLevel("0_Loading");
+		Assert.True(Host.RunUntil(() => daily.RewardReady, 5));
+		Assert.Equal("50", gui.rewardAmount.text);
+		int coins = GlobalData.Instance.Coins;
+		gui.rewardButton.Press();
+		Assert.True(Host.RunUntil(() => GlobalData.Instance.Coins == coins + 50, 5));
+		Assert.Equal(gems + 20, GlobalData.Instance.Diamonds);
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -38,12 +38,14 @@ public class StoreTests : GameTest
 		buy.Press();
 		Host.RunFrames(1);
 		Assert.Equal(23, g.Diamonds);
+		Assert.Empty(AnalyticsLog.KochavaEvents);
 		IAP.PayForTest("co.velsavia.hazalhadeedtatweef.50gems");
 		buy.Press();
 		Host.RunFrames(1);
 		buy.Press();
 		Host.RunFrames(1);
 		Assert.Equal(73, g.Diamonds);
+		Assert.Single(AnalyticsLog.KochavaEvents);
 		GoogleIAB.AddPurchaseForTest("co.velsavia.hazalhadeedtatweef.50gems");
 		s.Iap.RestorePurchases();
 		Host.RunFrames(1);

@@ -160,6 +160,14 @@ namespace Parse
 		}
 
 		public Task<int> CountAsync() { return ParseBackend.Reply(Matches().Count); }
+
+		/// <summary>The matching row with this ObjectId; faults with ObjectNotFound when there is none.</summary>
+		public Task<T> GetAsync(string objectId)
+		{
+			ParseObject row = Matches().FirstOrDefault(r => r.ObjectId == objectId);
+			if (row == null) return ParseBackend.Fail<T>(new ParseException(ParseException.ErrorCode.ObjectNotFound, "No results matched the query."));
+			return ParseBackend.Reply((T)row);
+		}
 	}
 
 	public static class ParseCloud

@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	/// <summary>The Java bridge: no Java runs here, so calls answer default values (an empty
 	/// object where an object is asked for).</summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		static T Answer<T>()
 		{
@@ -77,6 +77,7 @@ namespace UnityEngine
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
