@@ -69,9 +69,9 @@ public class CarSelectMenu : MonoBehaviour {
     {
         gi.currentCarID = GlobalData.Instance.PlayerCarID;
         int cIndex = GameInformation.IndexAtId(gi.currentCarID, gi.carInformation);
-        gi.currentCar = gi.carInformation[cIndex];
         if (cIndex >= 0)
         {
+            gi.currentCar = gi.carInformation[cIndex];
             DisableAllCars();
             gi.carInformation[cIndex].gameObject.SetActive(true);
             GlobalData.Instance.PlayerCarID = gi.currentCarID;
@@ -85,11 +85,11 @@ public class CarSelectMenu : MonoBehaviour {
 
     public void GoToCar(int carID)
     {
-        gi.currentCarID = carID;
-        int cIndex = GameInformation.IndexAtId(gi.currentCarID, gi.carInformation);
-        gi.currentCar = gi.carInformation[cIndex];
+        int cIndex = GameInformation.IndexAtId(carID, gi.carInformation);
         if (cIndex >= 0)
         {
+            gi.currentCarID = carID;
+            gi.currentCar = gi.carInformation[cIndex];
             DisableAllCars();
             gi.carInformation[cIndex].gameObject.SetActive(true);
             GlobalData.Instance.PlayerCarID = gi.currentCarID;

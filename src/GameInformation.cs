@@ -21,7 +21,7 @@ public class GameInformation : MonoBehaviour
 	public List<int> deviceUnlockedCars = new List<int>();
 		/// <summary>
 		/// Built-in unlocked ids come first, then saved unlocks from locked ids; GetUnlockedCars
-		/// only appends, so calling it twice leaves duplicates.
+		/// adds only ids not yet in the list.
 		/// </summary>
 		void Awake()
 	{
@@ -34,8 +34,8 @@ public class GameInformation : MonoBehaviour
 	void Start()
 	{
 		ParseManager.gi = this;
-		// Adds the device cars a second time after Awake, so the list can hold each id twice.
-		deviceUnlockedCars.AddRange (GetDeviceCars ());
+		// Reads the device cars again after Awake, each id once.
+		deviceUnlockedCars = new List<int> (GetDeviceCars ());
 	}
 
 	public void UnlockCar(int carID)
@@ -50,7 +50,7 @@ public class GameInformation : MonoBehaviour
 	{
 		foreach(int i in pre_LockedCarsIDs)
 		{
-			if(CryptoPlayerPrefs.HasKey("Car" + i))
+			if(CryptoPlayerPrefs.HasKey("Car" + i) && !unlockedCarsID.Contains(i))
 			{
 				unlockedCarsID.Add(i);
 			}

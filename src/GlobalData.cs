@@ -148,7 +148,7 @@ public class GlobalData
 		
 		//Double Coin
 		if(CryptoPlayerPrefs.HasKey(_KEY_IS_DOUBLE_COINS))
-			isDoubleCoin = false;
+			isDoubleCoin = CryptoPlayerPrefs.GetInt(_KEY_IS_DOUBLE_COINS) == 1;
 		else
 			isDoubleCoin = false;
 		
@@ -385,12 +385,12 @@ public class GlobalData
 	public void LoadDeviceData()
 	{
 		
-		// Each read value already includes the salt and the setter adds it again, so each total
-		// grows by its offset; e.g. 1432 stored coins becomes 1864.
-		Instance.Coins = CryptoPlayerPrefs.GetInt(_KEY_COINS);
-		Instance.Diamonds = CryptoPlayerPrefs.GetInt(_KEY_DIAMONDS);
-		Instance.Keys = CryptoPlayerPrefs.GetInt(_KEY_KEYS);
-		Instance.Level = CryptoPlayerPrefs.GetInt(_KEY_LEVEL);
+		// Each read value already includes the salt, which is taken off before the setter adds it
+		// again; e.g. 1432 stored coins stay 1432 (1000 coins).
+		Instance.Coins = CryptoPlayerPrefs.GetInt(_KEY_COINS) - _ENCRYPTION_SALT_COINS;
+		Instance.Diamonds = CryptoPlayerPrefs.GetInt(_KEY_DIAMONDS) - _ENCRYPTION_SALT_DIAMONDS;
+		Instance.Keys = CryptoPlayerPrefs.GetInt(_KEY_KEYS) - _ENCRYPTION_SALT_KEYS;
+		Instance.Level = CryptoPlayerPrefs.GetInt(_KEY_LEVEL) - _ENCRYPTION_SALT_LEVELS;
 	}
 	
 	public static GlobalData Instance

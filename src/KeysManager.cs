@@ -137,6 +137,9 @@ public class KeysManager : MonoBehaviour
 			}
 			if(!keyCounter.gameObject.activeInHierarchy)
 				keyCounter.gameObject.SetActive(true);
+			// Keys just fell below the maximum, where the timer had stopped, so it starts again.
+			if(GlobalData.Instance.Keys == _MAXIMUM_COUNTER_KEYS - 1)
+				StartTimer();
 		}
 	}
 	

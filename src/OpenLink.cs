@@ -28,6 +28,7 @@ public class OpenLink : MonoBehaviour {
     {
         // Only androidLink is opened; iosLink is not read here.
         Application.OpenURL(androidLink);
+        PlayerPrefs.SetInt(gameObject.name, 1);
     }
 
 }

@@ -68,7 +68,7 @@ public class ResultMenu : MonoBehaviour
         fm = GameObject.Find("_Facebook").GetComponent<FacebookManager>();
         newTopScore.SetActive(false);
         levelBar.scale = new Vector3(GlobalData.Instance.LevelBarLenght, 1, 1);
-        if (!GlobalData.Instance.IsSoundOn)
+        if (GlobalData.Instance.IsSoundOn)
         {
             resultAudioSource.ignoreListenerPause = true;
             resultAudioSource.ignoreListenerVolume = true;

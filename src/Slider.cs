@@ -21,8 +21,8 @@ public class Slider : MonoBehaviour {
 	void Update () {
 		
 		
-		// Integer division runs before Ceil, so 7 children give 7 / 3 = 2 and a maximumY of 1.
-		maximumY = Mathf.Ceil (this.transform.childCount / 3 ) * 0.5f;
+		// Rows of three, a partial row counted: 7 children give 3 rows and a maximumY of 1.5.
+		maximumY = Mathf.Ceil (this.transform.childCount / 3f ) * 0.5f;
 	
 		// Both bounds checks run every frame, even mid-drag, easing the panel back into [0,
 		// maximumY] at a rate of deltaTime * 5.
@@ -63,8 +63,8 @@ public class Slider : MonoBehaviour {
 			
 			deltaFingerY = position.y - beginFinger.y;
 			
-			// The start y is also divided by 120, so with beginPanel.y 0 a 60 px drag gives 0.5.
-			var off = ((beginPanel.y + deltaFingerY)/120);
+			// Only the finger's move is divided by 120, so a 60 px drag moves the panel 0.5 from its start.
+			var off = (beginPanel.y + deltaFingerY/120);
 			latestPanel = beginPanel;
 			latestPanel.y = off ;
 				

@@ -54,6 +54,16 @@ public class CustomizationTests : GameTest
 		Host.RunFrames(1);
 		Assert.Equal(2, again.currentPaintID);
 		Assert.Equal(again.paints[2].diffuseColor, again.paintMaterial.GetColor("_Color"));
+
+		// Five paints make two rows of three, so the panel scrolls to 1; a drag moves it from where it is.
+		Transform panel = p.slider.transform;
+		panel.localPosition = new Vector3(0, 0.9f, 0);
+		p.slider.StartSliding();
+		Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(0, 100) });
+		Host.RunFrames(1);
+		Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(0, 106) });
+		Host.RunFrames(2);
+		Assert.Equal(0.95f, panel.localPosition.y, 3);
 	}
 
 	[Fact]

@@ -28,5 +28,11 @@ public class KeysTests : GameTest
 		Assert.Equal(1000000, GlobalData.Instance.Keys);
 		Assert.False(PlayerPrefs.HasKey("StartCounting"));
 		Assert.False(keys.keyCounter.gameObject.activeSelf);
+
+		// A key spent at the maximum starts the countdown again, and the key comes back when due.
+		keys.TakeKey();
+		PlayerPrefs.SetString("StartCounting", DateTime.Now.AddSeconds(-1).Ticks.ToString());
+		Host.RunSeconds(1.1f);
+		Assert.Equal(1000000, GlobalData.Instance.Keys);
 	}
 }

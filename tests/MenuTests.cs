@@ -55,6 +55,12 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { 1234, 56, 7, 8900, 2 }, new[] { g.Coins, g.Diamonds, g.Level, g.TopScore, g.CurrentPlateId });
 		Assert.False(g.IsMusicOn || g.IsSoundOn);
 		Assert.Equal(1000000 - 111, g.Keys);
+		g.LoadDeviceData();
+		Assert.Equal(new[] { 1234, 56, 7 }, new[] { g.Coins, g.Diamonds, g.Level });
+		Assert.False(g.IsDoubleCoins);
+		Assert.True(g.BuyDoubleCoins());
+		MenuScene.Restart();
+		Assert.True(GlobalData.Instance.IsDoubleCoins);
 	}
 
 	[Fact]
