@@ -31,7 +31,7 @@ public class AutoReset : MonoBehaviour
 
 	/// <summary>
 	/// Checks once a second. A car tilted to a dot product of 0.2 or less (roughly 78 degrees or
-	/// more) and not moving forward is reset after 3 seconds.
+	/// more) and not moving forward is reset after 3 seconds if it is still tilted then.
 	/// </summary>
 	IEnumerator autoReset()
 	{
@@ -43,6 +43,9 @@ public class AutoReset : MonoBehaviour
 				if (CarRb.velocity.z <= standingForce)
 				{
 					yield return new WaitForSeconds(3f);
+					// A car that righted itself during the wait drives on.
+					if (Vector3.Dot(gameObject.transform.up, Vector3.up) > carFlipped)
+						continue;
 					gameObject.rigidbody.velocity = Vector3.zero;
 					gameObject.rigidbody.angularVelocity = Vector3.zero;
 					// Places the car upright at x 0 and 1.5 up, keeping its distance along z.

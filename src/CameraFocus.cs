@@ -219,6 +219,8 @@ public class CameraFocus : MonoBehaviour
 				{
 					this.carInAir = true;
 					this.ChangeCam();
+					// The switch is for the jump only: hood cam stays the saved choice.
+					PlayerPrefs.SetInt("PreferredCamera", (int)CameraState.HoodCam);
 				}
 			}
 			else if (this.targetScript.allGrounded && this.carInAir)

@@ -28,6 +28,7 @@ public class CameraScript : MonoBehaviour {
 	float fixedDelta;
 	bool locked;
 	float initialFOV;
+	float angleChange;
 	Transform follower;
 	GameObject tempFollow;
 	Transform follower2;
@@ -90,9 +91,11 @@ public class CameraScript : MonoBehaviour {
 			//CAMERAS
 			if(targetScript != null){
 				// The vehicle's camAngleChange raises the orbit pitch and lowers the tilt by the
-				// same amount, e.g. 10 turns 25/-15 into 35/-25.
-				angle += targetScript.camAngleChange;
-				angle2 -= targetScript.camAngleChange;
+				// same amount, e.g. 10 turns 25/-15 into 35/-25; a later Start swaps the change it
+				// applied for the current vehicle's.
+				angle += targetScript.camAngleChange - angleChange;
+				angle2 -= targetScript.camAngleChange - angleChange;
+				angleChange = targetScript.camAngleChange;
 			}
 			initialDistance = distance;
 			follower.localPosition = Vector3.zero;

@@ -66,11 +66,11 @@ public class CameraShake : MonoBehaviour
 		{
 			if (this.isRunning)
 			{
-				base.StopCoroutine(this.Shake());
+				base.StopCoroutine("Shake");
 			}
 			if (base.gameObject.activeInHierarchy)
 			{
-				base.StartCoroutine(this.Shake());
+				base.StartCoroutine("Shake");
 			}
 		}
 	}

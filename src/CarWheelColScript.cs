@@ -50,8 +50,8 @@ public class CarWheelColScript : MonoBehaviour {
 
 	void Awake(){
 		wheelCol = GetComponent<WheelCollider>();
-		wideColWheelEnhance = wideCol.GetComponent<WheelEnhance>();
-		vertColWheelEnhance = vertCol.GetComponent<WheelEnhance>();
+		if (wideCol) wideColWheelEnhance = wideCol.GetComponent<WheelEnhance>();
+		if (vertCol) vertColWheelEnhance = vertCol.GetComponent<WheelEnhance>();
 		carwheelScript = visualWheel.GetComponent<CarWheelScript>();
 	}
 

@@ -122,14 +122,14 @@ public class DifficultyControlledPoliceBlocks : MonoBehaviour
         {
             case difficultyStates.easy:
                 possibleBlocks = easyBlocksIndex;
-                deltaDistance = mediumDeltaDistance;
                 break;
             case difficultyStates.medium:
                 possibleBlocks = mediumBlocksIndex;
-                deltaDistance = hardDeltaDistance;
+                deltaDistance = mediumDeltaDistance;
                 break;
             case difficultyStates.hard:
                 possibleBlocks = RoadBlock.Length;
+                deltaDistance = hardDeltaDistance;
                 break;
 
             default:
@@ -138,12 +138,12 @@ public class DifficultyControlledPoliceBlocks : MonoBehaviour
 
 
 
-        // Repeats until it differs from the last block, so a range holding only that block or no
-        // block never ends.
+        // Repeats until it differs from the last block; a range holding only that block or no
+        // block keeps the first pick.
         do
         {
             value = randSelect.Next(0, possibleBlocks);
-        } while (value == exculdeBlock);
+        } while (value == exculdeBlock && possibleBlocks > 1);
 
         lastRoadBlockKey = value;
         return value;

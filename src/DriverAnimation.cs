@@ -9,6 +9,7 @@ public class DriverAnimation : MonoBehaviour {
 
 	public Animation animationLegacy;
 	bool once;
+	bool switchQueued;
 	// Use this for initialization
 	void Start () {
 	
@@ -23,22 +24,30 @@ public class DriverAnimation : MonoBehaviour {
 
 		if(ControlScript.steerAxisStatic < 0){
 			// Switching straight from one side to the other goes through the straight pose using
-			// queued crossfades instead of a jump.
+			// queued crossfades instead of a jump, queued once per switch.
 			if(animationLegacy.IsPlaying ("HandsC_Right_Long")){
-				animationLegacy.CrossFadeQueued ("HandsC_Straight");
-				animationLegacy.CrossFadeQueued ("HandsC_Left_Long");
+				if(!switchQueued){
+					animationLegacy.CrossFadeQueued ("HandsC_Straight");
+					animationLegacy.CrossFadeQueued ("HandsC_Left_Long");
+					switchQueued = true;
+				}
 			}else{
 				animationLegacy.Play ("HandsC_Left_Long");	
+				switchQueued = false;
 			}
 
 		}else{
 
 			if(ControlScript.steerAxisStatic > 0){
 				if(animationLegacy.IsPlaying ("HandsC_Left_Long")){
-					animationLegacy.CrossFadeQueued ("HandsC_Straight");
-					animationLegacy.CrossFadeQueued ("HandsC_Right_Long");
+					if(!switchQueued){
+						animationLegacy.CrossFadeQueued ("HandsC_Straight");
+						animationLegacy.CrossFadeQueued ("HandsC_Right_Long");
+						switchQueued = true;
+					}
 				}else{
 					animationLegacy.Play ("HandsC_Right_Long");	
+					switchQueued = false;
 				}
 				once = true;
 

@@ -84,9 +84,10 @@ public class Radio : MonoBehaviour {
 				yield return new WaitForSeconds(1);
 				Debug.Log("Hello World");
 				PlayRadioAudio (songAudio2);
+				continue;
 			}
 
-			// The loop ends when the radio is off. RadioOn starts a new coroutine.
+			// The loop ends when the radio and the track are off. RadioOn starts a new coroutine.
 			if(!radioOn){
 				break;
 			}

@@ -74,7 +74,7 @@ public class RoadCreator : MonoBehaviour {
 							RareParts.Add (roadpart);
 							break;
 						}
-					i = 0;
+					i = -1;
 				}
 		}
 

@@ -32,8 +32,12 @@ public class TopFriendViewer : MonoBehaviour
 	public void SetLeaderboardScores(List<LeadboardPlayer> players)
 	{   
 		ldp.AddRange(players);
-		// Start at the last entry; an empty list makes this -1 and the read below throws.
+		// Start at the last entry; with an empty list this is -1 and the player is on top.
 		friendindex=ldp.Count-1;
+		// The player's own picture shows once every friend of this list is passed.
+		hasHighestScore=false;
+		if (friendindex<0)
+			return;
 		Debug.Log("Get Picture For : "+ldp[friendindex].name +" and it id : "+ldp[friendindex].id);
 		ChangeProfilePic(ldp[friendindex].id);
 	}
@@ -61,12 +65,13 @@ public class TopFriendViewer : MonoBehaviour
 	{
 		if (friendindex>=0) 
 		{
-			// Once the score reaches this friend's, the picture switches to them and the index
-			// moves up one friend; it changes at most one friend per FixedUpdate.
+			// Once the score reaches this friend's, the index moves up one friend and the picture
+			// switches to that next friend; it changes at most one friend per FixedUpdate.
 			if(CheckUserScore(gameInfo.distanceScore,gameInfo.GetCurrentStuntsScore())>=int.Parse(ldp[friendindex].score))
 			{
-				ChangeProfilePic(ldp[friendindex].id);
 				friendindex--;
+				if (friendindex>=0)
+					ChangeProfilePic(ldp[friendindex].id);
 			}
 			if (friendindex>=0)
 				scoreDifferance.text=(int.Parse(ldp[friendindex].score)-CheckUserScore(gameInfo.distanceScore,gameInfo.GetCurrentStuntsScore())).ToString();

@@ -9,8 +9,8 @@ public class WheelRotation : MonoBehaviour
 	public tk2dSprite wheelTexture;
 	private float wheelAngle;
 	private bool wheelBeingHeld = false;
-	private float originalWidth = Screen.width;
-	private float originalHeight = Screen.height;
+	private float originalWidth;
+	private float originalHeight;
 	public Rect wheelPosition;
 	private Vector2 wheelCenter;
 	private float wheelTempAngle = 0;
@@ -22,6 +22,8 @@ public class WheelRotation : MonoBehaviour
 	private int touchId = -1;
 	// Use this for initialization
 	void Start () {
+		originalWidth = Screen.width;
+		originalHeight = Screen.height;
 		wheelBeingHeld = false;
 		wheelPosition = new Rect(0, Screen.height - Screen.height * 0.5f  , Screen.width*0.35f, Screen.height*0.5f);
 		wheelCenter = new Vector2(wheelPosition.x + wheelPosition.width*0.5f, Screen.height - wheelPosition.y - wheelPosition.height*0.5f) ;

@@ -7,9 +7,18 @@ public class DrivingTests : GameTest
 	public void TheChosenCarWaitsOutTheCountdownFrozenThenIsFreeWithTheControlsOn()
 	{
 		GlobalData.Instance.PlayerCarID = 1;
-		StageScene stage = StageScene.Load();
+		StageScene stage = StageScene.Load(more: s =>
+		{
+			VehicleParent car1 = ((GameObject)Resources.Load("CarsIngameHH/Car1")).GetComponent<VehicleParent>();
+			car1.camAngleChange = 10;
+			CarWheelColScript tyre = car1.wheels[0];
+			tyre.vertCol.gameObject.SetActive(false);
+			tyre.wideCol.gameObject.SetActive(false);
+			tyre.vertCol = tyre.wideCol = null;
+		});
 		Host.RunSeconds(1);
 		Assert.Equal("Car1(Clone)", stage.Car.name);
+		Assert.Equal(new[] { 35f, -25f }, new[] { stage.Focus.camScript.angle, stage.Focus.camScript.angle2 });
 		Assert.Equal(RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY, stage.Car.rigidbody.constraints);
 		Assert.False(stage.Control.steeringWheelSprite.activeSelf);
 		Assert.NotNull(GameObject.Find("Brake.png"));
@@ -61,6 +70,10 @@ public class DrivingTests : GameTest
 		Host.RunFrames(1);
 		Assert.True(stage.Vehicle.hoodCam.enabled);
 		Assert.False(stage.MainCamera.enabled);
+		stage.Car.rigidbody.velocity += Vector3.up * 8;
+		Assert.True(Host.RunUntil(() => stage.Focus.camScript.enabled, 1.5f));
+		Assert.True(Host.RunUntil(() => stage.Vehicle.hoodCam.enabled, 3));
+		Assert.Equal((int)CameraState.HoodCam, PlayerPrefs.GetInt("PreferredCamera"));
 		stage.CameraButton.Press();
 		Host.RunFrames(2);
 		Assert.True(stage.Focus.camScript.enabled);
@@ -127,6 +140,12 @@ public class DrivingTests : GameTest
 		stage.BrakeWheel.Down();
 		Host.RunSeconds(3);
 		Assert.Equal(0, stage.Vehicle.forwardSpeed);
+		Vector3 at = stage.Car.transform.position;
+		stage.Car.transform.rotation = Quaternion.Euler(0, 0, 180);
+		Host.RunSeconds(1.1f);
+		stage.Car.transform.rotation = Quaternion.identity;
+		Host.RunSeconds(3);
+		Assert.Equal(at.x, stage.Car.transform.position.x, 1);
 		stage.Car.transform.rotation = Quaternion.Euler(0, 30, 180);
 		Host.RunSeconds(5);
 		Assert.Equal(Quaternion.identity, stage.Car.transform.rotation);

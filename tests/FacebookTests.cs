@@ -89,4 +89,24 @@ public class FacebookTests : GameTest
 		Assert.NotNull(first.profilePic.renderer.material.GetTexture("_MainTex"));
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void ARaceWithNoFriendsScoresShowsThePlayerOnTop()
+	{
+		FB.Login("", null);
+		TopFriendViewer viewer = null;
+		StageScene stage = StageScene.Load(more: s =>
+		{
+			s.Root("_Facebook").AddComponent<FacebookManager>();
+			viewer = StageScene.Part<TopFriendViewer>("TopFriend", s.Hud);
+			viewer.profilePic = StageScene.Child("Picture", StageScene.Child("Frame", viewer.gameObject));
+			viewer.profilePic.AddComponent<Renderer>();
+			viewer.scoreDifferance = viewer.gameObject.AddComponent<tk2dTextMesh>();
+			viewer.gameInfo = s.Info;
+		});
+		stage.Go();
+		Assert.NotNull(viewer.profilePic.renderer.material.GetTexture("_MainTex"));
+		Assert.Equal(stage.Info.distanceScore.ToString(), viewer.scoreDifferance.text);
+		Assert.Empty(Host.Errors);
+	}
 }

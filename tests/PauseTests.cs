@@ -50,6 +50,9 @@ public class PauseTests : GameTest
 		Assert.Equal("track", press());
 		Assert.Same(track, radio.clip);
 		Assert.True(radio.isPlaying && !radio.mute);
+		for (int i = 0; i < 2; i++) { radio.Stop(); Host.RunSeconds(1.1f); }
+		Assert.True(radio.isPlaying);
+		Assert.Same(track, radio.clip);
 		Assert.Equal("musicoff", press());
 		Assert.True(radio.mute);
 		Assert.Equal("Radio on", press());

@@ -65,6 +65,12 @@ public class RoadTests : GameTest
 		Assert.True(Host.RunUntil(() => stage.PoliceBlocks.RoadBlock.Any(b => b.position.z > car.position.z + 140), 10));
 		Assert.True(Host.RunUntil(() => stage.OldPoliceBlocks.RoadBlock.Any(b => b.position.z > car.position.z + 140), 10));
 		Assert.True(stage.PoliceBlocks.totalBlocksPassed >= 2);
+
+		// A range of one police block places that block each time.
+		stage = StageScene.Load(more: s => s.PoliceBlocks.easyBlocksIndex = 1);
+		stage.Go();
+		Assert.True(Host.RunUntil(() => stage.PoliceBlocks.totalBlocksPassed >= 2, 20));
+		Assert.True(stage.PoliceBlocks.RoadBlock[0].position.z > stage.Car.transform.position.z);
 		Assert.Empty(Host.Errors);
 	}
 }
