@@ -377,14 +377,14 @@ public class DailyMissions : MonoBehaviour
 			//Assign Daily Mission Data back in the original class
             currentMissionInfo = new DailyMissionsDetails();
 
-            currentMissionInfo.missionId = (string)result.ObjectId;
-            currentMissionInfo.missionTime = (DateTime)missionData.Get<DateTime>("missionTime");
+            currentMissionInfo.missionId = result.ObjectId;
+            currentMissionInfo.missionTime = missionData.Get<DateTime>("missionTime");
             currentMissionInfo.missionType = (DailyMissionTypes)missionData.Get<int>("missionType");
-            currentMissionInfo.missionDescription = (string)missionData.Get<string>("missionDesc");
-            currentMissionInfo.active = (bool)missionData.Get<bool>("missionActive");
+            currentMissionInfo.missionDescription = missionData.Get<string>("missionDesc");
+            currentMissionInfo.active = missionData.Get<bool>("missionActive");
             currentMissionInfo.missionReward = (DailyMissionReward)missionData.Get<int>("missionRewardType");
-            currentMissionInfo.missionRewardAmount = (int)missionData.Get<int>("missionRewardAmount");
-            currentMissionInfo.missionGoal = (int)missionData.Get<int>("missionGoal");
+            currentMissionInfo.missionRewardAmount = missionData.Get<int>("missionRewardAmount");
+            currentMissionInfo.missionGoal = missionData.Get<int>("missionGoal");
 
             Debug.Log(currentMissionInfo.missionType);
 
@@ -437,12 +437,12 @@ public class DailyMissions : MonoBehaviour
 
             currentUserActiveMissioninfo = new DailyMissionsUserDetails();
 
-            currentUserActiveMissioninfo.rowId = (string)result.ObjectId;
-            currentUserActiveMissioninfo.deviceId = (string)playerMissionData.Get<string>("deviceId");
-            currentUserActiveMissioninfo.missionId = (string)playerMissionData.Get<string>("missionId");
-            currentUserActiveMissioninfo.missionStarted = (bool)playerMissionData.Get<bool>("missionStarted");
-            currentUserActiveMissioninfo.missionSuccess = (bool)playerMissionData.Get<bool>("missionSuccess");
-            currentUserActiveMissioninfo.rewardCollected = (bool)playerMissionData.Get<bool>("rewardCollected");
+            currentUserActiveMissioninfo.rowId = result.ObjectId;
+            currentUserActiveMissioninfo.deviceId = playerMissionData.Get<string>("deviceId");
+            currentUserActiveMissioninfo.missionId = playerMissionData.Get<string>("missionId");
+            currentUserActiveMissioninfo.missionStarted = playerMissionData.Get<bool>("missionStarted");
+            currentUserActiveMissioninfo.missionSuccess = playerMissionData.Get<bool>("missionSuccess");
+            currentUserActiveMissioninfo.rewardCollected = playerMissionData.Get<bool>("rewardCollected");
 
             // The row may be an earlier day's mission: its reward type and amount are the ones paid.
             Task<ParseObject> rewardCall = ParseObject.GetQuery("DailyMissions").GetAsync(currentUserActiveMissioninfo.missionId);
@@ -452,7 +452,7 @@ public class DailyMissions : MonoBehaviour
             if (!rewardCall.IsFaulted && !rewardCall.IsCanceled)
             {
                 currentMissionInfo.missionReward = (DailyMissionReward)rewardCall.Result.Get<int>("missionRewardType");
-                currentMissionInfo.missionRewardAmount = (int)rewardCall.Result.Get<int>("missionRewardAmount");
+                currentMissionInfo.missionRewardAmount = rewardCall.Result.Get<int>("missionRewardAmount");
             }
 
             missionDetailsAvailble = true;
@@ -605,12 +605,12 @@ public class DailyMissions : MonoBehaviour
             ParseObject playerMissionData = t.Result;
 
             DailyMissionsUserDetails activeMissionInfo = new DailyMissionsUserDetails();
-            activeMissionInfo.rowId = (string)playerMissionData.ObjectId;
-            activeMissionInfo.deviceId = (string)playerMissionData.Get<string>("deviceId");
-            activeMissionInfo.missionId = (string)playerMissionData.Get<string>("missionId");
-            activeMissionInfo.missionStarted = (bool)playerMissionData.Get<bool>("missionStarted");
-            activeMissionInfo.missionSuccess = (bool)playerMissionData.Get<bool>("missionSuccess");
-            activeMissionInfo.rewardCollected = (bool)playerMissionData.Get<bool>("rewardCollected");
+            activeMissionInfo.rowId = playerMissionData.ObjectId;
+            activeMissionInfo.deviceId = playerMissionData.Get<string>("deviceId");
+            activeMissionInfo.missionId = playerMissionData.Get<string>("missionId");
+            activeMissionInfo.missionStarted = playerMissionData.Get<bool>("missionStarted");
+            activeMissionInfo.missionSuccess = playerMissionData.Get<bool>("missionSuccess");
+            activeMissionInfo.rewardCollected = playerMissionData.Get<bool>("rewardCollected");
             currentUserActiveMissioninfo = activeMissionInfo;
 
             Debug.Log("Player Mission Data Ready");
