@@ -318,9 +318,7 @@ public class DailyMissions : MonoBehaviour
         {
             // The cloud function's result must unbox to DateTime; any other type throws before the
             // time is stored or the event is raised.
-            DateTime serverTimeNow = (DateTime)parseCall.Result;
-
-            currentServerTime = serverTimeNow;
+            currentServerTime = (DateTime)parseCall.Result;
 
             // Getting the server time is what marks the player online; the reward and progress
             // paths all check this flag.
@@ -370,14 +368,12 @@ public class DailyMissions : MonoBehaviour
         // DailyMissionRecieved never fires, so progress tracking stays off for the session.
         if (!parseCall.IsFaulted && !parseCall.IsCanceled)
         {
-            ParseObject result = parseCall.Result;
-
-            ParseObject missionData = result;
+            ParseObject missionData = parseCall.Result;
 
 			//Assign Daily Mission Data back in the original class
             currentMissionInfo = new DailyMissionsDetails();
 
-            currentMissionInfo.missionId = result.ObjectId;
+            currentMissionInfo.missionId = missionData.ObjectId;
             currentMissionInfo.missionTime = missionData.Get<DateTime>("missionTime");
             currentMissionInfo.missionType = (DailyMissionTypes)missionData.Get<int>("missionType");
             currentMissionInfo.missionDescription = missionData.Get<string>("missionDesc");
@@ -431,13 +427,11 @@ public class DailyMissions : MonoBehaviour
 
         if (!parseCall.IsFaulted && !parseCall.IsCanceled)
         {
-            ParseObject result = parseCall.Result;
-
-            ParseObject playerMissionData = result;
+            ParseObject playerMissionData = parseCall.Result;
 
             currentUserActiveMissioninfo = new DailyMissionsUserDetails();
 
-            currentUserActiveMissioninfo.rowId = result.ObjectId;
+            currentUserActiveMissioninfo.rowId = playerMissionData.ObjectId;
             currentUserActiveMissioninfo.deviceId = playerMissionData.Get<string>("deviceId");
             currentUserActiveMissioninfo.missionId = playerMissionData.Get<string>("missionId");
             currentUserActiveMissioninfo.missionStarted = playerMissionData.Get<bool>("missionStarted");
