@@ -99,13 +99,13 @@ public class DailyMissionMenuGUI : MonoBehaviour
 				Debug.Log("Current Goal for percentage " + this.dailyMissions.CurrentReachedGoal());
 				// The clip width is reached/goal capped at 1: 7 of 10 gives 0.7, and 12 of 10
 				// gives 1.
-				float num = this.CalculateProgressPercentage(this.dailyMissions.CurrentReachedGoal(), this.dailyMissions.currentMissionInfo.missionGoal);
-				Debug.Log("Percentage Reached " + num);
-				if (num > 1f)
+				float progress = this.CalculateProgressPercentage(this.dailyMissions.CurrentReachedGoal(), this.dailyMissions.currentMissionInfo.missionGoal);
+				Debug.Log("Percentage Reached " + progress);
+				if (progress > 1f)
 				{
-					num = 1f;
+					progress = 1f;
 				}
-				this.progressBar.ClipRect = new Rect(this.progressBar.ClipRect.x, this.progressBar.ClipRect.y, num, this.progressBar.ClipRect.height);
+				this.progressBar.ClipRect = new Rect(this.progressBar.ClipRect.x, this.progressBar.ClipRect.y, progress, this.progressBar.ClipRect.height);
 			}
 		}
 	}
@@ -116,7 +116,7 @@ public class DailyMissionMenuGUI : MonoBehaviour
 	/// </summary>
 	private float CalculateProgressPercentage(int reachedGoal, int finalGoal)
 	{
-		return (float)reachedGoal / (float)finalGoal;
+		return (float)reachedGoal / finalGoal;
 	}
 
 	private void HidePopup()
