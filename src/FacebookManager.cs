@@ -165,8 +165,7 @@ public class FacebookManager : MonoBehaviour {
 		Debug.Log("error " + r.Error);
 		string scoreStr;
 		var dict = Json.Deserialize(r.Text) as Dictionary<string, object>;
-		object scoresh = dict["data"];
-		var scoresList = scoresh as List<object>;
+		var scoresList = dict["data"] as List<object>;
 		// No stored score and no error means this is the first post, so the new score is sent as
 		// is.
 		if (scoresList.Count < 1 && string.IsNullOrEmpty(r.Error)){
@@ -177,9 +176,9 @@ public class FacebookManager : MonoBehaviour {
 		}
 		Debug.Log("score info : " + scoreStr);
 		
-		int sf = int.Parse(scoreStr);
+		int storedScore = int.Parse(scoreStr);
 		// Only a strictly higher score is posted; equal scores are not resent.
-		if(sf<fbScore){
+		if(storedScore<fbScore){
 			SendScore(fbScore);
 		}
 	}
@@ -285,8 +284,7 @@ public class FacebookManager : MonoBehaviour {
 	{
 		List<LeadboardPlayer> myLeaderboardPlayers = new List<LeadboardPlayer> ();
 		var dict = Json.Deserialize(facebookResult) as Dictionary<string, object>;
-		object scoresh = dict["data"];
-		var scoresList = scoresh as List<object>;
+		var scoresList = dict["data"] as List<object>;
 		foreach (Dictionary<string, object> score in scoresList)
 		{
 			LeadboardPlayer l = new LeadboardPlayer();
