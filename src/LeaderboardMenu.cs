@@ -55,8 +55,8 @@ public class LeaderboardMenu : MonoBehaviour {
 	public void ClearLeaderboard()
 	{
 		// Walks from the last child down to the first.
-		int childCount = root.childCount -1 ;
-		for(int i = childCount; i >= 0;i--)
+		int lastChild = root.childCount -1 ;
+		for(int i = lastChild; i >= 0;i--)
 		{
 			Destroy(root.GetChild(i).gameObject);
 		}

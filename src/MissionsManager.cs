@@ -175,15 +175,15 @@ public class MissionsManager : MonoBehaviour {
 
     public List<int> GetFinishedMissionsIDs()
     {
-        List<int> temp = new	List<int>();
+        List<int> finishedIds = new	List<int>();
 
         for (int i = 0; i < 3; i++)
         {
             if (GetMissionFinished(i))
-                temp.Add(i);
+                finishedIds.Add(i);
         }
 
-        return temp;
+        return finishedIds;
     }
 
     private void FinishMission(int mID)

@@ -44,11 +44,11 @@ public class TopFriendViewer : MonoBehaviour
 
 	public int CheckUserScore(int dScore,int sScore)
 	{
-		int tempScore=dScore+sScore;
+		int runScore=dScore+sScore;
 		// CeilToInt(Level*0.01) is 0 at level 0 and 1 for levels 1-100, so the bonus doubles the
 		// score; e.g. level 5, 900 points gives 1800.
-		int levelBonus=tempScore * Mathf.CeilToInt(GlobalData.Instance.Level*0.01f);
-		return tempScore+levelBonus;
+		int levelBonus=runScore * Mathf.CeilToInt(GlobalData.Instance.Level*0.01f);
+		return runScore+levelBonus;
 	}
 
 	public void ChangeProfilePic(string playerID)
