@@ -7,12 +7,6 @@ public class F : MonoBehaviour{
 	/// </summary>
 	public static Vector2 NormalViewPos(Vector2 pos)
 	{
-		Vector2 g1;
-
-		g1 = new Vector2();
-
-		g1 = new Vector2(pos.x * Screen.width,pos.y * Screen.height);
- 
-		return g1;
+		return new Vector2(pos.x * Screen.width,pos.y * Screen.height);
 	}
 }

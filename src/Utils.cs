@@ -15,19 +15,13 @@ public static class Utils {
     /// </summary>
     public static LevelsData GetLevelData()
     {
-        object obj = Resources.Load(_LEVELDATA_PATH + _LEVELDATA_ASSET_NAME);
-        LevelsData data = (LevelsData) obj;
-
-        return data;
+        return (LevelsData) Resources.Load(_LEVELDATA_PATH + _LEVELDATA_ASSET_NAME);
     }
 
     public static MissionSet GetMissionsSet(int missionSetId)
     {
         // The id is appended to the name: 2 loads "Missions/Missions_set_2".
-        object obj = Resources.Load(_MISSIONSET_PATH+_MISSIONSET_NAME+missionSetId);
-        MissionSet data = (MissionSet)obj;
-
-        return data;
+        return (MissionSet)Resources.Load(_MISSIONSET_PATH+_MISSIONSET_NAME+missionSetId);
 
     }
 
