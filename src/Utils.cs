@@ -7,7 +7,7 @@ public static class Utils {
 
     private const string _MISSIONSET_PATH = "Missions/";
     private const string _MISSIONSET_NAME = "Missions_set_";
-    #region Public Methods public 
+    #region Public Methods
 
     /// <summary>
     /// Loads "Levels/LevelsDataInfo" from a Resources folder. A missing asset gives null, and an
