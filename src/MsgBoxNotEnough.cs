@@ -110,7 +110,7 @@ public class MsgBoxNotEnough : MonoBehaviour
 	
 	public void GoToStore()
 	{
-		((Component) mmm).GetComponent<MainMenuManager>().GoToMenuNoEnum(5,false);
+		mmm.GetComponent<MainMenuManager>().GoToMenuNoEnum(5,false);
 		Debug.Log("Going to the store");
 		Hide();
 	}
