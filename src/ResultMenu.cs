@@ -82,17 +82,15 @@ public class ResultMenu : MonoBehaviour
     {
      
         scoreInst = new Score(dScore,sScore);
-        WonCoins = 0;
         WonCoins = fcoins;
         distance.text = dScore.ToString(); 
         stunt.text = sScore.ToString();
         bonus.text = scoreInst.Bounse.ToString();
         totalScore.text = scoreInst.TotalScore.ToString();
         
-        int tmpcoins = 0;
         // Coins from the run plus 8% of the total score, rounded. With 20 run coins and a 1000
         // total score, the reward is 20 + 80 = 100.
-        tmpcoins = WonCoins + Mathf.RoundToInt(scoreInst.TotalScore * gameCoinsBonus);
+        int tmpcoins = WonCoins + Mathf.RoundToInt(scoreInst.TotalScore * gameCoinsBonus);
         // Kept so that doubling can remove this exact amount and add twice that amount.
         tempDouble = tmpcoins;
         Debug.Log(tmpcoins.ToString());
