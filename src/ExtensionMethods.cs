@@ -8,17 +8,17 @@ public static class ExtensionMethods {
 	 /// </summary>
 	 public static Transform[] FindChildsWithTag(this Transform trans , string tag) { 
 		
-		 System.Collections.Generic.List<Transform> chs = new System.Collections.Generic.List<Transform> ();
+		 System.Collections.Generic.List<Transform> children = new System.Collections.Generic.List<Transform> ();
 		
 		 foreach(Transform child in trans.GetComponentsInChildren<Transform>()){
 			 
 			 if(child.tag == tag && child != trans)
-				 chs.Add(child);
+				 children.Add(child);
 			 
 		 }
 		
 		
-		return chs.ToArray(); 
+		return children.ToArray(); 
 	}
 	
 	
@@ -27,7 +27,7 @@ public static class ExtensionMethods {
 	 /// </summary>
 	 public static Transform[] GetAllChilds(this Transform trans) {
 		
-		 System.Collections.Generic.List<Transform> chs = new System.Collections.Generic.List<Transform> ();
+		 System.Collections.Generic.List<Transform> children = new System.Collections.Generic.List<Transform> ();
 		
 		
 		 if(trans.GetComponentsInChildren<Transform>() != null)
@@ -35,12 +35,12 @@ public static class ExtensionMethods {
 			 
 			
 			 if(child != trans)
-				 chs.Add(child);
+				 children.Add(child);
 			 
 		 }
 		
 		
-		return chs.ToArray(); 
+		return children.ToArray(); 
 	}
 	
 	

@@ -96,11 +96,11 @@ public class KeysManager : MonoBehaviour
 				if(!keyCounter.gameObject.activeInHierarchy)
 					keyCounter.gameObject.SetActive(true);
 				long countDownTimeDifference = counterTime - DateTime.Now.Ticks;
-				TimeSpan tss = new TimeSpan(countDownTimeDifference);
-				tss = TimeSpan.FromSeconds((int)tss.TotalSeconds);
+				TimeSpan timeLeft = new TimeSpan(countDownTimeDifference);
+				timeLeft = TimeSpan.FromSeconds((int)timeLeft.TotalSeconds);
 				// Drops the leading hours part of the formatted TimeSpan, leaving minutes and
 				// seconds.
-				keyCounter.text = tss.ToString().Remove(0,3);
+				keyCounter.text = timeLeft.ToString().Remove(0,3);
 			}
 			yield return null;
 		}

@@ -135,7 +135,7 @@ public class MainMenuManager : MonoBehaviour {
 		{
 			menuAllowed = false;
 			Transform middleAnchor = Menus[menuNo].transform.FindChild("MiddleMenuObjects");
-			int tempMenu = currentMenu;
+			int fromMenu = currentMenu;
 			if(menuNo >= 0 && menuNo <= Menus.Length && menuNo != currentMenu)
 			{
 				
@@ -161,11 +161,11 @@ public class MainMenuManager : MonoBehaviour {
 				
 				// When the target slot is empty the previous menu is shown again.
 				if(Menus[currentMenu]){
-					Menus[currentMenu].prevMenuId = tempMenu;
+					Menus[currentMenu].prevMenuId = fromMenu;
 					Menus[currentMenu].ShowMenu();
 				}
 				else{
-					currentMenu = tempMenu;
+					currentMenu = fromMenu;
 					Menus[currentMenu].ShowMenu();
 				}
 			}

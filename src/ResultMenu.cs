@@ -74,7 +74,7 @@ public class ResultMenu : MonoBehaviour
             resultAudioSource.ignoreListenerVolume = true;
         }
     }
-    int tempDouble;
+    int rewardToDouble;
     /// <summary>
     /// Adds the coins earned to the player's total at once, so calling it twice pays twice.
     /// </summary>
@@ -90,12 +90,12 @@ public class ResultMenu : MonoBehaviour
         
         // Coins from the run plus 8% of the total score, rounded. With 20 run coins and a 1000
         // total score, the reward is 20 + 80 = 100.
-        int tmpcoins = WonCoins + Mathf.RoundToInt(scoreInst.TotalScore * gameCoinsBonus);
+        int coinReward = WonCoins + Mathf.RoundToInt(scoreInst.TotalScore * gameCoinsBonus);
         // Kept so that doubling can remove this exact amount and add twice that amount.
-        tempDouble = tmpcoins;
-        Debug.Log(tmpcoins.ToString());
-        GlobalData.Instance.Coins += tmpcoins;
-        coins.text = tmpcoins.ToString() ;
+        rewardToDouble = coinReward;
+        Debug.Log(coinReward.ToString());
+        GlobalData.Instance.Coins += coinReward;
+        coins.text = coinReward.ToString() ;
         level.text = GlobalData.Instance.Level.ToString(); 
         playKeys.text = GlobalData.Instance.Keys.ToString();
 
@@ -252,12 +252,12 @@ public class ResultMenu : MonoBehaviour
 		coins.text = WonCoins.ToString();
         // Taking off the amount added in SetScore before adding double leaves a net gain of one
         // extra reward.
-        GlobalData.Instance.Coins -= tempDouble;
-        int tempval = tempDouble*2;
-		GlobalData.Instance.Coins += tempval;
+        GlobalData.Instance.Coins -= rewardToDouble;
+        int doubledReward = rewardToDouble*2;
+		GlobalData.Instance.Coins += doubledReward;
         doubleCoins.transform.localPosition = new Vector3(0, 2000, 0);
 		playerCoins.text = GlobalData.Instance.Coins.ToString();
-		coins.text = tempval.ToString();
+		coins.text = doubledReward.ToString();
 
     }
 

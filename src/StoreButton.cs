@@ -131,9 +131,9 @@ public class StoreButton : MonoBehaviour {
 	/// </summary>
 	private int FindIndexAt(StoreMenu.StoreType st){
 		
-		for(int initialization = 0 ; initialization < storeItems.Length ; initialization++){
-			if(storeItems[initialization].toBuy == st){		
-				return initialization;
+		for(int i = 0 ; i < storeItems.Length ; i++){
+			if(storeItems[i].toBuy == st){		
+				return i;
 			}
 			
 		}
