@@ -35,7 +35,7 @@ public class CameraShake : MonoBehaviour
 		this.controlScript = GameObject.Find("_GlobalControl").GetComponent<ControlScript>();
 		this.targetScript = ControlScript.newVehicle.gameObject.GetComponent<VehicleParent>();
 		this.horizon = GameObject.Find("_Horizon").GetComponent<Horizon>();
-		this.maxCarSpeed = (float)this.targetScript.tempMaxSpeed;
+		this.maxCarSpeed = this.targetScript.tempMaxSpeed;
 		// With tempMaxSpeed 60 and maxShakeAmount 2 the ratio is 30, so speed 30 gives intensity
 		// 1. A maxShakeAmount of 0 makes the ratio infinite and the shake zero.
 		this.speedRatio = this.maxCarSpeed / this.maxShakeAmount;

@@ -14,7 +14,7 @@ public class FullCarMode : MonoBehaviour {
 	void HideButton()
 	{
 
-		if (((Component) ((Component) Camera.main).transform.root).GetComponent<Animator> ().GetBool ("Plate Customization") ||((Component) ((Component) Camera.main).transform.root).GetComponent<Animator> ().GetBool ("Camera Text"))
+		if (Camera.main.transform.root.GetComponent<Animator> ().GetBool ("Plate Customization") ||Camera.main.transform.root.GetComponent<Animator> ().GetBool ("Camera Text"))
 		{
 			CustimizationMenuQuitButton.ShowThisMenu();
 			
@@ -32,7 +32,7 @@ public class FullCarMode : MonoBehaviour {
 				customizeMenu.root.gameObject.SetActive(true);
 
 
-				((Component) ((Component) Camera.main).transform.root).GetComponent<Animator> ().SetBool ("showCase", false);
+				Camera.main.transform.root.GetComponent<Animator> ().SetBool ("showCase", false);
 				otherCamera.SetActive(false);
 				this.GetComponent<BoxCollider>().size = new Vector3 (7.02f, 5.1f, 1);
 				
@@ -49,7 +49,7 @@ public class FullCarMode : MonoBehaviour {
 				customizeMenu.transform.root.gameObject.SetActive(false);
 
 
-				((Component) ((Component) Camera.main).transform.root).GetComponent<Animator> ().SetBool ("showCase", true);
+				Camera.main.transform.root.GetComponent<Animator> ().SetBool ("showCase", true);
 				otherCamera.SetActive(true);
 				// The collider grows in full view so the whole area reacts to a tap.
 				this.GetComponent<BoxCollider> ().size = new Vector3 (10, 7, 1);

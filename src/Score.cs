@@ -53,7 +53,7 @@ public class Score
     {
         // The bonus is the player's level as a percent of the run score; level 5 with 2000 points
         // gives 100.
-        bonus = Mathf.FloorToInt((((float)GlobalData.Instance.Level / 100f) * (stuntScore + distanceScore)));
+        bonus = Mathf.FloorToInt(((GlobalData.Instance.Level / 100f) * (stuntScore + distanceScore)));
     }
 
     private int GetTotalScore()
@@ -63,9 +63,9 @@ public class Score
         retVal += bonus;
 
         Dictionary<string, string> Param = new Dictionary<string, string>();
-        // Integer division happens before the cast, so 1999 logs as 1.
-        Param.Add("Distance", Mathf.FloorToInt((float)(distanceScore / 1000)).ToString());
-        Param.Add("Stunt", Mathf.FloorToInt((float)(stuntScore / 1000)).ToString());
+        // Integer division drops the remainder, so 1999 logs as 1.
+        Param.Add("Distance", Mathf.FloorToInt(distanceScore / 1000).ToString());
+        Param.Add("Stunt", Mathf.FloorToInt(stuntScore / 1000).ToString());
 
         FlurryAnalytics.Instance().LogEvent("val_Scores", Param);
 
@@ -129,8 +129,8 @@ public class Score
         else if (GlobalData.Instance.Level < ld.levels.Length)
         {
             //little bits of code for scaling the scorebar after the game's played
-            float tempNextLevelScore = (float)ld.levels[GlobalData.Instance.Level].targetScore;
-            float tempLevelScore = (float)GlobalData.Instance.TotalScore;
+            float tempNextLevelScore = ld.levels[GlobalData.Instance.Level].targetScore;
+            float tempLevelScore = GlobalData.Instance.TotalScore;
             // e.g. 300 accumulated of a 1200 target gives 0.25.
             scale += tempLevelScore / tempNextLevelScore;
         }
