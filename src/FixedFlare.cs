@@ -7,7 +7,6 @@ public class FixedFlare : MonoBehaviour
 	private void Update()
 	{
 		// Brightness falls with the square root of camera distance. Size 3 at 9 units gives 1.
-		float num = Mathf.Sqrt(Vector3.Distance(base.transform.position, Camera.main.transform.position));
-		base.GetComponent<LensFlare>().brightness = this.size / num;
+		base.GetComponent<LensFlare>().brightness = this.size / Mathf.Sqrt(Vector3.Distance(base.transform.position, Camera.main.transform.position));
 	}
 }
