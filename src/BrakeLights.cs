@@ -15,13 +15,13 @@ public class BrakeLights : MonoBehaviour
 
 	public void ShowBrakeLights()
 	{
-		foreach (LensFlare melon in brakes)
-			melon.enabled = true;
+		foreach (LensFlare brakeLight in brakes)
+			brakeLight.enabled = true;
 	}
 
 	public void HideBrakeLights()
 	{
-		foreach (LensFlare melon in brakes)
-			melon.enabled = false;
+		foreach (LensFlare brakeLight in brakes)
+			brakeLight.enabled = false;
 	}
 }

@@ -647,9 +647,8 @@ public class GameInfo : MonoBehaviour
 
 			AudioControl(false);
 			saveMeButton.localPosition = new Vector3(0f, 1000f, 0f);
-			// This local hides the offset field and holds the stunt score, which, unlike the
-			// on-screen score, includes drift.
-			int totalCoins = Mathf.RoundToInt(TotalDriftScore) + TotalNearMissReward + (rotationStunts.stuntsCount * rotationStunts.stuntReward) + jumpScore;
+			// Unlike the on-screen score, the stunt score includes drift.
+			int stuntScore = Mathf.RoundToInt(TotalDriftScore) + TotalNearMissReward + (rotationStunts.stuntsCount * rotationStunts.stuntReward) + jumpScore;
 
 			if (dailyMissions)
 				dailyMissions.PlayerDailyMissionProcess(DailyMissionTypes.DISTANCE, TotalDistance);
@@ -657,7 +656,7 @@ public class GameInfo : MonoBehaviour
 			if (resultMenu)
 			{
 				resultMenu.localPosition = new Vector3(0f, 0f, -10f);
-				resultMenuDisplay.SetScore(distanceScore, totalCoins, TotalCoins);
+				resultMenuDisplay.SetScore(distanceScore, stuntScore, TotalCoins);
 			}
 
 			controlScript.DisableControls();

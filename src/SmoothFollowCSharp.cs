@@ -24,16 +24,16 @@ public class SmoothFollowCSharp : MonoBehaviour
 		{
 			return;
 		}
-		float y = this.target.eulerAngles.y;
-		float b = this.target.position.y + this.height;
-		float y2 = base.transform.eulerAngles.y;
-		float y3 = base.transform.position.y;
-		y2 = Mathf.LerpAngle(y2, y, this.rotationDamping * Time.deltaTime);
-		y3 = Mathf.Lerp(y3, b, this.heightDamping * Time.deltaTime);
-		Quaternion quaternion = Quaternion.Euler(0f, y2, 0f);
+		float wantedRotationAngle = this.target.eulerAngles.y;
+		float wantedHeight = this.target.position.y + this.height;
+		float currentRotationAngle = base.transform.eulerAngles.y;
+		float currentHeight = base.transform.position.y;
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, this.rotationDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, this.heightDamping * Time.deltaTime);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
 		base.transform.position = this.target.position;
-		base.transform.position -= quaternion * Vector3.forward * this.distance;
-		base.transform.position = new Vector3(base.transform.position.x, y3, base.transform.position.z);
+		base.transform.position -= currentRotation * Vector3.forward * this.distance;
+		base.transform.position = new Vector3(base.transform.position.x, currentHeight, base.transform.position.z);
 		base.transform.LookAt(this.target);
 	}
 }

@@ -77,16 +77,16 @@ public class WheelRotation : MonoBehaviour
 					}
 				}
 				
-				float temp = Vector2.Angle(Vector2.up,touchPosition - wheelCenter);
+				float touchAngle = Vector2.Angle(Vector2.up,touchPosition - wheelCenter);
 				if(Vector2.Distance(touchPosition, wheelCenter) > 20)
 				{
 					if(touchPosition.x > wheelCenter.x)
 					{
-						wheelAngle += (temp - wheelTempAngle);
+						wheelAngle += (touchAngle - wheelTempAngle);
 					}
 					else
 					{
-						wheelAngle -= (temp - wheelTempAngle);
+						wheelAngle -= (touchAngle - wheelTempAngle);
 					}
 				}
 
@@ -99,7 +99,7 @@ public class WheelRotation : MonoBehaviour
 					wheelAngle = -maximumAngle;
 				}
 
-				wheelTempAngle = temp;
+				wheelTempAngle = touchAngle;
 			}
 
 			else
