@@ -155,8 +155,7 @@ public class DifficultyControlledPoliceBlocks : MonoBehaviour
         {
             totalBlocksPassed++;
             // Next block is deltaDistance ahead of the last, plus or minus 100.
-            Vector3 newBlockPos = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + UnityEngine.Random.Range(-100, 100));
-            lastRoadBlockPosition = newBlockPos;
+            lastRoadBlockPosition = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + UnityEngine.Random.Range(-100, 100));
             int index = PickRoadBlock(lastRoadBlockKey);
 
             RoadBlock[index].SendMessage("ResetRoadBlock");

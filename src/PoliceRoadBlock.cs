@@ -75,10 +75,9 @@ public class PoliceRoadBlock : MonoBehaviour {
     public void RepositionRoadBlock()
     {
 
-        Vector3 Newposition = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + (UnityEngine.Random.Range(-100, 100)));
+        lastRoadBlockPosition = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + (UnityEngine.Random.Range(-100, 100)));
         
         
-        lastRoadBlockPosition = Newposition;
       int key =  PickRoadBlock(lastRoadBlockKey);
         // The block is reset before it moves, so pieces knocked over earlier are whole again.
         RoadBlock[key].SendMessage("ResetRoadBlock");
