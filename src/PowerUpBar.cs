@@ -83,15 +83,14 @@ public class PowerUpBar : MonoBehaviour {
 		currentValue = Mathf.Abs (currentValue);
 		maxValue = Mathf.Abs (maxValue);
 		float currentLength = Mathf.Clamp01(currentValue / maxValue);
-	     float temp = currentLength;
-		if(temp > maxValue)
+		if(currentLength > maxValue)
 		{
-			temp = maxValue;
+			currentLength = maxValue;
 		}
 		if (moveWidth) {
-				displayBar.ClipRect = new Rect (0, 0, temp, 1f);
+				displayBar.ClipRect = new Rect (0, 0, currentLength, 1f);
 		} else {
-				displayBar.ClipRect = new Rect (0, 0, 1, temp);
+				displayBar.ClipRect = new Rect (0, 0, 1, currentLength);
 		}
 	}
 
