@@ -139,10 +139,7 @@ public class ObsticalSpawnerOld1 : MonoBehaviour
 
     IEnumerator AddObsticle()
     {
-        float lastInterval = Time.realtimeSinceStartup;
-        float timeNow = 0f;
         int randPow = 0;
-        bool allowCoins = false;
         int totalSpawnedObsticals = 0;
 
         // A switch time of zero or less is forced to 2.
@@ -161,7 +158,6 @@ public class ObsticalSpawnerOld1 : MonoBehaviour
             for (int i = 0; i < usedCars.Count; i++)
             {
                 Transform activeCar = usedCars[i];
-                float trafficCarDist = Mathf.Abs(activeCar.position.z - car.position.z);
                 if (activeCar.position.z < car.position.z - 20)
                 {
                     availableCars[i].gameObject.SetActive(false);
