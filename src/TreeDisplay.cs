@@ -53,16 +53,16 @@ public class TreeDisplay : MonoBehaviour {
 		
 		// Remove any tree that is in the activeList and behind the player
 		for(int t = 0; t < ActiveTrees.Count; t++) {
-			Transform sl = ActiveTrees[t];
-			Vector3 forward = sl.TransformDirection(Vector3.forward);
-			Vector3 toOther = car.transform.position - sl.position;
+			Transform tree = ActiveTrees[t];
+			Vector3 forward = tree.TransformDirection(Vector3.forward);
+			Vector3 toOther = car.transform.position - tree.position;
 			// A tree counts as passed once the car is in front of the tree's own forward axis, so
 			// trees must face the driving direction.
 			if(Vector3.Dot(forward, toOther) > 0) {
 				// RemoveAt inside a forward loop shifts the next item into index t, which the loop
 				// then skips until the next call.
 				ActiveTrees.RemoveAt(t);
-				SetTreeAvailble(sl);
+				SetTreeAvailble(tree);
 			}
 		}
 
