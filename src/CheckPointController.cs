@@ -84,7 +84,7 @@ public class CheckPointController : MonoBehaviour
 
 	public void ResetTime()
 	{
-		float carPositionSubDistance = Mathf.Abs((this.car.transform.position.z - this.checkPoint.transform.position.z));
+		float carPositionSubDistance = Mathf.Abs(this.car.transform.position.z - this.checkPoint.transform.position.z);
 		// Example: a 250-unit gap gives RoundToInt(2.5) = 2 in Unity's rounding, plus 8, so 10
 		// seconds.
 		CheckPointTimer += Mathf.RoundToInt(carPositionSubDistance/100) + 8;

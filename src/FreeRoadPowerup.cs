@@ -25,7 +25,7 @@ public class FreeRoadPowerup : MonoBehaviour {
         powerUpTimeMin *= 60;
         policePowerUpBtn.SetActive(true);
         policePowerUpTextHolder.SetActive(false);
-        powerUpReadyText.SetActive(false); ;
+        powerUpReadyText.SetActive(false);
 
     }
 

@@ -72,7 +72,7 @@ public class ObsticalSpawner : MonoBehaviour
         }
         for (int i = 0; i < Coins.Length; i++)
         {
-            availableCoins.Add((Coins[i]));
+            availableCoins.Add(Coins[i]);
         }
 
         // ControlScript.newVehicle must already exist when Awake runs, or every lookup here fails.
@@ -159,7 +159,7 @@ public class ObsticalSpawner : MonoBehaviour
                     availableCars[i].gameObject.SetActive(false);
                 }
             }
-            if (!(enableObsticles))
+            if (!enableObsticles)
             {
                 doObsticalSpawn = false;
             }

@@ -75,7 +75,7 @@ public class PoliceRoadBlock : MonoBehaviour {
     public void RepositionRoadBlock()
     {
 
-        lastRoadBlockPosition = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + (UnityEngine.Random.Range(-100, 100)));
+        lastRoadBlockPosition = new Vector3(0, lastRoadBlockPosition.y, lastRoadBlockPosition.z + deltaDistance + UnityEngine.Random.Range(-100, 100));
         
         
       int key =  PickRoadBlock(lastRoadBlockKey);
