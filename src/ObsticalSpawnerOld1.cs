@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Same spawner as ObsticalSpawner, but difficulty settings from GameInfo can override its timings,
-/// and the randomly chosen obstacle type is used as is.
+/// and it spawns only from forward speed 30, not 20.
 /// </summary>
 public class ObsticalSpawnerOld1 : MonoBehaviour
 {
