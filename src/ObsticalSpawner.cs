@@ -72,7 +72,7 @@ public class ObsticalSpawner : MonoBehaviour
         }
         for (int i = 0; i < Coins.Length; i++)
         {
-            availableCoins.Add((Coins[i]));
+            availableCoins.Add(Coins[i]);
         }
 
         // ControlScript.newVehicle must already exist when Awake runs, or every lookup here fails.
@@ -134,10 +134,7 @@ public class ObsticalSpawner : MonoBehaviour
     /// </summary>
     IEnumerator AddObsticle()
     {
-        float lastInterval = Time.realtimeSinceStartup;
-        float timeNow = 0f;
         int randPow = 0;
-        bool allowCoins = false;
         int totalSpawnedObsticals = 0;
 
         // A switch time of zero or less is forced to 2.
@@ -157,13 +154,12 @@ public class ObsticalSpawner : MonoBehaviour
             for (int i = 0; i < usedCars.Count; i++)
             {
                 Transform activeCar = usedCars[i];
-                float trafficCarDist = Mathf.Abs(activeCar.position.z - car.position.z);
                 if (activeCar.position.z < car.position.z - 20)
                 {
                     availableCars[i].gameObject.SetActive(false);
                 }
             }
-            if (!(enableObsticles))
+            if (!enableObsticles)
             {
                 doObsticalSpawn = false;
             }
